@@ -1,0 +1,819 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Editor controller for one level grid: builds the paintable grid and the tool palette, mirrors
+/// edits into Common.BuilderLevel, and draws the file and property buttons.
+/// </summary>
+public class BuildControl : MonoBehaviour
+{
+    public GameObject BuildCube;
+    public GameObject SelectedGridBlock;
+    public List<GameObject> BuildGridBlocks;
+    public List<GameObject> BuildToolBlocks;
+    /// <summary>
+    /// All grids are indexed [row, column], that is [y, x], with nGridY rows and nGridX columns.
+    /// </summary>
+    private GameObject[,] gridBaseBlocks;
+    private GameObject[,] gridSelectedBlocks;
+    /// <summary>
+    /// Each cell keeps one pre-built sprite per goon family; only the one matching the cell's value
+    /// is shown, so painting never creates objects.
+    /// </summary>
+    private GameObject[,] gridGoonsStandard;
+    private GameObject[,] gridGoonsAntiGrav;
+    private GameObject[,] gridGoonsBomb;
+    private GameObject[,] gridGoonsColourChange;
+
+    private int selectedGridBlockX;
+    private int selectedGridBlockY;
+
+    public List<Color> Colours = new List<Color>();
+
+    private int nGridX = 10;
+    private int nGridY = 12;
+    private int CubeSize = 10;
+		private int Padding = 1;
+    private int nStartX = 10;
+    private int nStartY;
+    private int nStartZ;
+	public string LevelTitleText;
+	public string levelTitleText;
+	
+	private string cachedSaveFilename = string.Empty;
+	
+	public FileBrowser saveFileBrowser;
+	public FileBrowser loadFileBrowser;
+		
+	/// <summary>
+	/// Tool value for the select brush. It must stay outside every block and goon range, or picking
+	/// it would paint a real block instead of selecting a cell.
+	/// </summary>
+	public static int SelectValue = 99;
+
+    /// <summary>
+    /// Exactly one selection marker is active after this call. x must lie in [0, nGridX) and y in
+    /// [0, nGridY).
+    /// </summary>
+    public void SelectGridBlock(int x, int y)
+    {
+        for (int j = 0; j < nGridY; j++)
+        {
+            for (int i = 0; i < nGridX; i++)
+            {
+                gridSelectedBlocks[j, i].SetActive(false);
+            }
+        }
+
+        selectedGridBlockX = x;
+        selectedGridBlockY = y;
+        gridSelectedBlocks[y, x].SetActive(true);
+    }
+
+    /// <summary>
+    /// Returns the label shown under "Block Type" in the properties panel; any value with no case
+    /// gives an empty label.
+    /// </summary>
+    public string GetStringTypeForBlock(int x, int y)
+    {
+        switch (Common.BuilderLevel[y, x].blockValue)
+        {
+            case (int)Common.GoonValues.GRID_EMPTY:
+                return "Empty";
+
+            case (int)Common.GoonValues.GRID_WALL:
+                return "Wall";
+
+            case GoonTypes.STANDARD_RED:
+                return "Red Goon (Standard)";
+
+            case GoonTypes.STANDARD_ORANGE:
+                return "Orange Goon (Standard)";
+
+            case GoonTypes.STANDARD_YELLOW:
+                return "Yellow Goon (Standard)";
+
+            case GoonTypes.STANDARD_GREEN:
+                return "Green Goon (Standard)";
+
+            case GoonTypes.STANDARD_LIGHTBLUE:
+                return "Light Blue Goon (Standard)";
+
+            case GoonTypes.STANDARD_BLUE:
+                return "Blue Goon (Standard)";
+
+            case GoonTypes.STANDARD_DARKBLUE:
+                return "Dark Blue Goon (Standard)";
+
+            case GoonTypes.STANDARD_DARKPURPLE1:
+                return "Dark Pink Goon (Standard)";
+
+            case GoonTypes.STANDARD_DARKPURPLE2:
+                return "Dark Pink Goon (Standard)";
+
+            case GoonTypes.STANDARD_PINK:
+                return "Pink Goon (Standard)";
+
+            case GoonTypes.ANTIGRAV_RED:
+                return "Red Goon AntiGrav";
+
+            case GoonTypes.ANTIGRAV_ORANGE:
+                return "Orange Goon AntiGrav";
+
+            case GoonTypes.ANTIGRAV_YELLOW:
+                return "Yellow Goon AntiGrav";
+
+            case GoonTypes.ANTIGRAV_GREEN:
+                return "Green Goon AntiGrav";
+
+            case GoonTypes.ANTIGRAV_LIGHTBLUE:
+                return "Light Blue Goon AntiGrav";
+
+            case GoonTypes.ANTIGRAV_BLUE:
+                return "Blue Goon AntiGrav";
+
+            case GoonTypes.ANTIGRAV_DARKBLUE:
+                return "Dark Blue Goon AntiGrav";
+
+            case GoonTypes.ANTIGRAV_DARKPURPLE1:
+                return "Dark Pink Goon AntiGrav";
+
+            case GoonTypes.ANTIGRAV_DARKPURPLE2:
+                return "Dark Pink Goon AntiGrav";
+
+            case GoonTypes.ANTIGRAV_PINK:
+                return "Pink Goon AntiGrav";
+
+            case GoonTypes.BOMB_RED:
+                return "Red Goon Bomb";
+
+            case GoonTypes.BOMB_ORANGE:
+                return "Orange Goon Bomb";
+
+            case GoonTypes.BOMB_YELLOW:
+                return "Yellow Goon Bomb";
+
+            case GoonTypes.BOMB_GREEN:
+                return "Green Goon Bomb";
+
+            case GoonTypes.BOMB_LIGHTBLUE:
+                return "Light Blue Goon Bomb";
+
+            case GoonTypes.BOMB_BLUE:
+                return "Blue Goon Bomb";
+
+            case GoonTypes.BOMB_DARKBLUE:
+                return "Dark Blue Goon Bomb";
+
+            case GoonTypes.BOMB_DARKPURPLE1:
+                return "Dark Pink Goon Bomb";
+
+            case GoonTypes.BOMB_DARKPURPLE2:
+                return "Dark Pink Goon Bomb";
+
+            case GoonTypes.BOMB_PINK:
+                return "Pink Goon Bomb";
+
+            case GoonTypes.COLOURCHANGE_RED:
+                return "Red Goon ColourChange";
+
+            case GoonTypes.COLOURCHANGE_ORANGE:
+                return "Orange Goon ColourChange";
+
+            case GoonTypes.COLOURCHANGE_YELLOW:
+                return "Yellow Goon ColourChange";
+
+            case GoonTypes.COLOURCHANGE_GREEN:
+                return "Green Goon ColourChange";
+
+            case GoonTypes.COLOURCHANGE_LIGHTBLUE:
+                return "Light Blue Goon ColourChange";
+
+            case GoonTypes.COLOURCHANGE_BLUE:
+                return "Blue Goon ColourChange";
+
+            case GoonTypes.COLOURCHANGE_DARKBLUE:
+                return "Dark Blue Goon ColourChange";
+
+            case GoonTypes.COLOURCHANGE_DARKPURPLE1:
+                return "Dark Pink Goon ColourChange";
+
+            case GoonTypes.COLOURCHANGE_DARKPURPLE2:
+                return "Dark Pink Goon ColourChange";
+
+            case GoonTypes.COLOURCHANGE_PINK:
+                return "Pink Goon ColourChange";
+
+
+
+
+            case (int)Common.GoonValues.GRID_VLIFT:
+                return "Vertical Lift";
+
+            case (int)Common.GoonValues.GRID_HLIFT:
+                return "Horizontal Lift";
+
+            default:
+                return string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// Writes newValue into the level data and updates the cell's visuals to match: base colour and
+    /// opacity, lift shape, and which goon sprite shows.
+    /// </summary>
+    public void SetNewValueToGrid(int x, int y, int newValue)
+    {
+        BuildCube bc = gridBaseBlocks[y, x].GetComponent<BuildCube>();
+
+        Common.BuilderLevel[y, x].blockValue = newValue;
+
+        // Only values below Colours.Count have a palette entry. Larger values keep the previous
+        // tint, but the alpha step below hides it unless the value is a wall or lift.
+        if (newValue < Colours.Count)
+        {
+            bc.blockSprite.color = Colours[Common.BuilderLevel[y, x].blockValue];
+        }
+
+        // Walls and lifts are drawn by the base block itself, so it is opaque; every other value
+        // hides it and leaves any goon sprite to show through.
+        if (newValue == (int)Common.GoonValues.GRID_WALL || newValue == (int)Common.GoonValues.GRID_VLIFT || newValue == (int)Common.GoonValues.GRID_HLIFT)
+        {
+            bc.blockSprite.color = new Color(bc.blockSprite.color.r, bc.blockSprite.color.g, bc.blockSprite.color.b, 1.0f);
+        }
+        else
+        {
+            bc.blockSprite.color = new Color(bc.blockSprite.color.r, bc.blockSprite.color.g, bc.blockSprite.color.b, 0.0f);
+        }
+
+        // Lifts are half a cell thick along their axis: with CubeSize 10 and Padding 1 a vertical
+        // lift is 4 x 9 and a horizontal one 9 x 4.
+        if (Common.BuilderLevel[y, x].blockValue == (int)Common.GoonValues.GRID_VLIFT)
+        {
+            bc.blockSprite.transform.localScale = new Vector3((CubeSize / 2) - Padding, CubeSize - Padding, CubeSize - Padding);
+        }
+        else if (Common.BuilderLevel[y, x].blockValue == (int)Common.GoonValues.GRID_HLIFT)
+        {
+            bc.blockSprite.transform.localScale = new Vector3(CubeSize - Padding, (CubeSize / 2) - Padding, CubeSize - Padding); 
+        }
+
+        // Hide every goon layer first, so a cell that changes family never shows two goons at
+        // once.
+        gridGoonsStandard[y, x].SetActive(false);
+        gridGoonsAntiGrav[y, x].SetActive(false);
+        gridGoonsBomb[y, x].SetActive(false);
+        gridGoonsColourChange[y, x].SetActive(false);
+
+        // GOONS
+        if ((newValue >= GoonTypes.STANDARD_RED) && (newValue <= GoonTypes.STANDARD_PINK))
+        {
+            gridGoonsStandard[y, x].SetActive(true);
+            SetSpriteFromIndex(gridGoonsStandard[y, x].GetComponent<tk2dSprite>(), newValue);
+        }
+        else if ((newValue >= GoonTypes.ANTIGRAV_RED) && (newValue <= GoonTypes.ANTIGRAV_PINK))
+        {
+            gridGoonsAntiGrav[y, x].SetActive(true);
+            SetSpriteFromIndex(gridGoonsAntiGrav[y, x].GetComponent<tk2dSprite>(), newValue);
+        }
+        else if ((newValue >= GoonTypes.BOMB_RED) && (newValue <= GoonTypes.BOMB_PINK))
+        {
+            gridGoonsBomb[y, x].SetActive(true);
+            SetSpriteFromIndex(gridGoonsBomb[y, x].GetComponent<tk2dSprite>(), newValue);
+        }
+        else if ((newValue >= GoonTypes.COLOURCHANGE_RED) && (newValue <= GoonTypes.COLOURCHANGE_PINK))
+        {
+            gridGoonsColourChange[y, x].SetActive(true);
+            SetSpriteFromIndex(gridGoonsColourChange[y, x].GetComponent<tk2dSprite>(), newValue);
+        }
+    }
+
+    /// <summary>
+    /// Swaps a tk2d sprite to the frame for a goon value; values with no case leave the sprite
+    /// unchanged.
+    /// </summary>
+    private void SetSpriteFromIndex(tk2dSprite blockSprite, int theIndex)
+    {
+        // GOONS
+        switch (theIndex)
+        {
+            case (int)Common.GoonValues.GOON_STANDARD_RED:       blockSprite.SetSprite("Red Goon0001");        break;
+            case (int)Common.GoonValues.GOON_STANDARD_ORANGE:    blockSprite.SetSprite("Orange Goon0001");     break;
+            case (int)Common.GoonValues.GOON_STANDARD_YELLOW:    blockSprite.SetSprite("Yellow Goon0001");     break;
+            case (int)Common.GoonValues.GOON_STANDARD_GREEN:     blockSprite.SetSprite("Green Goon0001");      break;
+            case (int)Common.GoonValues.GOON_STANDARD_LIGHTBLUE: blockSprite.SetSprite("Light Blue Goon0001"); break;
+            case (int)Common.GoonValues.GOON_STANDARD_BLUE:      blockSprite.SetSprite("Blue Goon0001");       break;
+            case (int)Common.GoonValues.GOON_STANDARD_DARKBLUE:  blockSprite.SetSprite("Dark Blue Goon0001");  break;
+            case (int)Common.GoonValues.GOON_STANDARD_DARKPINK:  blockSprite.SetSprite("Dark Pink Goon0001");  break;
+            case (int)Common.GoonValues.GOON_STANDARD_DARKPINK2: blockSprite.SetSprite("Dark Pink Goon0001");  break;
+            case (int)Common.GoonValues.GOON_STANDARD_PINK:      blockSprite.SetSprite("Pink Goon0001");       break;
+
+
+            case (int)Common.GoonValues.GOON_ANTIGRAV_RED:       blockSprite.SetSprite("Red Goon AntiGrav0001");        break;
+            case (int)Common.GoonValues.GOON_ANTIGRAV_ORANGE:    blockSprite.SetSprite("Orange Goon AntiGrav0001");     break;
+            case (int)Common.GoonValues.GOON_ANTIGRAV_YELLOW:    blockSprite.SetSprite("Yellow Goon AntiGrav0001");     break;
+            case (int)Common.GoonValues.GOON_ANTIGRAV_GREEN:     blockSprite.SetSprite("Green Goon AntiGrav0001");      break;
+            case (int)Common.GoonValues.GOON_ANTIGRAV_LIGHTBLUE: blockSprite.SetSprite("Light Blue Goon AntiGrav0001"); break;
+            case (int)Common.GoonValues.GOON_ANTIGRAV_BLUE:      blockSprite.SetSprite("Blue Goon AntiGrav0001");       break;
+            case (int)Common.GoonValues.GOON_ANTIGRAV_DARKBLUE:  blockSprite.SetSprite("Dark Blue Goon AntiGrav0001");  break;
+            case (int)Common.GoonValues.GOON_ANTIGRAV_DARKPINK:  blockSprite.SetSprite("Dark Pink Goon AntiGrav0001");  break;
+            case (int)Common.GoonValues.GOON_ANTIGRAV_DARKPINK2: blockSprite.SetSprite("Dark Pink Goon AntiGrav0001");  break;
+            case (int)Common.GoonValues.GOON_ANTIGRAV_PINK:      blockSprite.SetSprite("Pink Goon AntiGrav0001");       break;
+
+
+            case (int)Common.GoonValues.GOON_BOMB_RED:           blockSprite.SetSprite("Red Goon Bomb0001");        break;
+            case (int)Common.GoonValues.GOON_BOMB_ORANGE:        blockSprite.SetSprite("Orange Goon Bomb0001");     break;
+            case (int)Common.GoonValues.GOON_BOMB_YELLOW:        blockSprite.SetSprite("Yellow Goon Bomb0001");     break;
+            case (int)Common.GoonValues.GOON_BOMB_GREEN:         blockSprite.SetSprite("Green Goon Bomb0001");      break;
+            case (int)Common.GoonValues.GOON_BOMB_LIGHTBLUE:     blockSprite.SetSprite("Light Blue Goon Bomb0001"); break;
+            case (int)Common.GoonValues.GOON_BOMB_BLUE:          blockSprite.SetSprite("Blue Goon Bomb0001");       break;
+            case (int)Common.GoonValues.GOON_BOMB_DARKBLUE:      blockSprite.SetSprite("Dark Blue Goon Bomb0001");  break;
+            case (int)Common.GoonValues.GOON_BOMB_DARKPINK:      blockSprite.SetSprite("Dark Pink Goon Bomb0001");  break;
+            case (int)Common.GoonValues.GOON_BOMB_DARKPINK2:     blockSprite.SetSprite("Dark Pink Goon Bomb0001");  break;
+            case (int)Common.GoonValues.GOON_BOMB_PINK:          blockSprite.SetSprite("Pink Goon Bomb0001");       break;
+
+
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_RED:       blockSprite.SetSprite("Red Goon ColourChange0001");        break;
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_ORANGE:    blockSprite.SetSprite("Orange Goon ColourChange0001");     break;
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_YELLOW:    blockSprite.SetSprite("Yellow Goon ColourChange0001");     break;
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_GREEN:     blockSprite.SetSprite("Green Goon ColourChange0001");      break;
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_LIGHTBLUE: blockSprite.SetSprite("Light Blue Goon ColourChange0001"); break;
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_BLUE:      blockSprite.SetSprite("Blue Goon ColourChange0001");       break;
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_DARKBLUE:  blockSprite.SetSprite("Dark Blue Goon ColourChange0001");  break;
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_DARKPINK:  blockSprite.SetSprite("Dark Pink Goon ColourChange0001");  break;
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_DARKPINK2: blockSprite.SetSprite("Dark Pink Goon ColourChange0001");  break;
+            case (int)Common.GoonValues.GOON_COLOURCHANGE_PINK:      blockSprite.SetSprite("Pink Goon ColourChange0001");       break;
+			
+            default: break;
+        }
+    }
+
+    /// <summary>
+    /// Creates the scene object for a block value at a position: a cube for empty, wall, lift, the
+    /// select brush and values 10 and 11, or a family goon prefab scaled to four times the cube
+    /// size. Any other value gives null.
+    /// </summary>
+    private GameObject GetBuildObjectForIndex(int theIndex, Vector3 thePosition)
+    {
+		// This object is replaced in every branch, and on the last branch the method returns null.
+		GameObject newObject = new GameObject();
+        if (theIndex == (int)Common.GoonValues.GRID_EMPTY ||
+            theIndex == (int)Common.GoonValues.GRID_WALL ||
+            theIndex == 10 ||
+            theIndex == 11 ||
+            theIndex == (int)Common.GoonValues.GRID_VLIFT ||
+            theIndex == (int)Common.GoonValues.GRID_HLIFT ||
+            theIndex == SelectValue)
+        {
+            newObject = (GameObject)Instantiate(BuildCube, thePosition, Quaternion.identity);
+            newObject.transform.localScale = new Vector3(CubeSize - Padding, CubeSize - Padding, CubeSize - Padding);
+        }
+        else if (theIndex >= (int)Common.GoonValues.GRID_GOON_STANDARD_RED &&
+                 theIndex <  (int)Common.GoonValues.GRID_VLIFT)
+        {
+            if (theIndex >= (int)Common.GoonValues.GRID_GOON_STANDARD_RED && theIndex <= (int)Common.GoonValues.GRID_GOON_STANDARD_PINK)
+            {
+                newObject = (GameObject)Instantiate(Resources.Load("BuilderGoons/BuilderGoonStandard"), thePosition, Quaternion.identity);
+            }
+            else if (theIndex >= (int)Common.GoonValues.GRID_GOON_ANTIGRAV_RED && theIndex <= (int)Common.GoonValues.GRID_GOON_ANTIGRAV_PINK)
+            {
+                newObject = (GameObject)Instantiate(Resources.Load("BuilderGoons/BuilderGoonAntiGrav"), thePosition, Quaternion.identity);
+            }
+            else if (theIndex >= (int)Common.GoonValues.GRID_GOON_BOMB_RED && theIndex <= (int)Common.GoonValues.GRID_GOON_BOMB_PINK)
+            {
+                newObject = (GameObject)Instantiate(Resources.Load("BuilderGoons/BuilderGoonBomb"), thePosition, Quaternion.identity);
+            }
+            else if (theIndex >= (int)Common.GoonValues.GRID_GOON_COLOURCHANGE_RED && theIndex <= (int)Common.GoonValues.GRID_GOON_COLOURCHANGE_PINK)
+            {
+                newObject = (GameObject)Instantiate(Resources.Load("BuilderGoons/BuilderGoonColourChange"), thePosition, Quaternion.identity);
+            }
+            // 4 * (10 - 1) = 36 in each axis.
+            newObject.transform.localScale = new Vector3(4 * (CubeSize - Padding), 4 * (CubeSize - Padding), 4 * (CubeSize - Padding));
+
+            tk2dSprite blockSprite = newObject.GetComponent<tk2dSprite>();
+
+            SetSpriteFromIndex(blockSprite, theIndex);
+        }
+        else
+        {
+            newObject = null;
+        }
+		
+		return newObject;
+    }
+
+    /// <summary>
+    /// Builds every cell from Common.BuilderLevel and then the palette. Colours must be filled
+    /// before the grid loop, because SetNewValueToGrid reads from it.
+    /// </summary>
+    void Start()
+    {
+		GameButtons.ShowEditorButtons = true;
+		
+        BackgroundMaterialManager.Initialise();
+		
+		LevelTitleText = Common.BuilderLevelTitle;
+		levelTitleText = Common.BuilderLevelTitle;
+		
+        // The top row sits at 12 * (10 + 1) - 20 = 112 and rows step downward by CubeSize.
+        nStartY = nGridY * (CubeSize + 1) - 20;
+        
+		// Palette order is significant: an index here is also the block value that gets that
+		// colour, and the palette loop below reads the entries at 10 and 11 for the two lift
+		// tools.
+		Colours.Add(Color.white);
+		Colours.Add(Color.grey);
+        Colours.Add(new Color(MathHelper.ByteToUnit(255), MathHelper.ByteToUnit(64), MathHelper.ByteToUnit(64)));
+        Colours.Add(new Color(MathHelper.ByteToUnit(255), MathHelper.ByteToUnit(192), MathHelper.ByteToUnit(64)));
+        Colours.Add(new Color(MathHelper.ByteToUnit(255), MathHelper.ByteToUnit(255), MathHelper.ByteToUnit(128)));
+        Colours.Add(new Color(MathHelper.ByteToUnit(64), MathHelper.ByteToUnit(255), MathHelper.ByteToUnit(64)));
+        Colours.Add(new Color(MathHelper.ByteToUnit(192), MathHelper.ByteToUnit(224), MathHelper.ByteToUnit(255)));
+        Colours.Add(new Color(MathHelper.ByteToUnit(128), MathHelper.ByteToUnit(160), MathHelper.ByteToUnit(255)));
+        Colours.Add(new Color(MathHelper.ByteToUnit(64), MathHelper.ByteToUnit(64), MathHelper.ByteToUnit(255)));
+        Colours.Add(new Color(MathHelper.ByteToUnit(255), MathHelper.ByteToUnit(64), MathHelper.ByteToUnit(255)));
+		Colours.Add(Color.grey);
+        Colours.Add(Color.grey);
+
+		gridBaseBlocks = new GameObject[nGridY, nGridX];
+        gridSelectedBlocks = new GameObject[nGridY, nGridX];
+        gridGoonsStandard = new GameObject[nGridY, nGridX];
+        gridGoonsAntiGrav = new GameObject[nGridY, nGridX];
+        gridGoonsBomb = new GameObject[nGridY, nGridX];
+        gridGoonsColourChange = new GameObject[nGridY, nGridX];
+
+        for (int j = 0; j < nGridY; j++)
+        {
+            for (int i = 0; i < nGridX; i++)
+            {
+
+                gridBaseBlocks[j, i] = GetBuildObjectForIndex((int)Common.GoonValues.GRID_EMPTY, new Vector3(nStartX + i * CubeSize, nStartY - j * CubeSize, nStartZ));
+                gridSelectedBlocks[j, i] = GetBuildObjectForIndex(SelectValue, new Vector3(nStartX + i * CubeSize, nStartY - j * CubeSize, nStartZ));
+                // Only the base block keeps a collider, so clicks on a cell always reach its
+                // BuildCube and never an overlay or goon sprite.
+                RemoveHitBox(gridSelectedBlocks[j, i]);
+                gridSelectedBlocks[j, i].GetComponent<BuildCube>().blockSprite.color = Color.yellow;
+                gridSelectedBlocks[j, i].SetActive(false);
+
+                gridGoonsStandard[j, i] = GetBuildObjectForIndex((int)Common.GoonValues.GRID_GOON_STANDARD_RED, new Vector3(nStartX + i * CubeSize, nStartY - j * CubeSize, nStartZ));
+                RemoveHitBox(gridGoonsStandard[j, i]);
+
+                gridGoonsAntiGrav[j, i] = GetBuildObjectForIndex((int)Common.GoonValues.GRID_GOON_ANTIGRAV_RED, new Vector3(nStartX + i * CubeSize, nStartY - j * CubeSize, nStartZ));
+                RemoveHitBox(gridGoonsAntiGrav[j, i]);
+
+                gridGoonsBomb[j, i] = GetBuildObjectForIndex((int)Common.GoonValues.GRID_GOON_BOMB_RED, new Vector3(nStartX + i * CubeSize, nStartY - j * CubeSize, nStartZ));
+                RemoveHitBox(gridGoonsBomb[j, i]);
+
+                gridGoonsColourChange[j, i] = GetBuildObjectForIndex((int)Common.GoonValues.GRID_GOON_COLOURCHANGE_RED, new Vector3(nStartX + i * CubeSize, nStartY - j * CubeSize, nStartZ));
+                RemoveHitBox(gridGoonsColourChange[j, i]);
+
+                gridBaseBlocks[j, i].name = "BB" + i.ToString() + "-" + j.ToString();
+                BuildCube cb1 = gridBaseBlocks[j, i].GetComponent<BuildCube>();
+                // The cube and the level cell share the same properties object, so edits in the
+                // properties panel go straight into the level data.
+                cb1.colourChangeProperties = Common.BuilderLevel[j, i].colourChangeProperties;
+                cb1.buildControl = this;
+                cb1.GridX = i;
+                cb1.GridY = j;
+
+                // Done after GridX and GridY are set, and BlockNumber is copied after it so the
+                // cube matches the loaded value.
+                SetNewValueToGrid(i, j, Common.BuilderLevel[j, i].blockValue);
+
+                cb1.BlockNumber = Common.BuilderLevel[j, i].blockValue;
+                cb1.BlockType = "grid";
+                // Cells are added row by row; SetLevelGridFromBuild depends on this order to map
+                // the list back to [j, i].
+                BuildGridBlocks.Add(gridBaseBlocks[j,i]);
+            }
+        }
+
+        // Palette layout: column j is the goon family (0 = base blocks, 1 to 3 = the other
+        // families), row i is the colour, and the tool value is i + j * 10. For example, row 3 in
+        // column 2 gives 23.
+        for (int i = 0; i < Colours.Count; i++)
+        {
+            for (int j = 0; j < 4; j++)
+            {
+
+                // Column 0 is filled in every row. The other columns are filled only for the goon
+                // colours 2 to 9, plus the select brush at row 0 of column 1.
+                if (j == 0 || (i >= 2 && i <= 9) || (j == 1 && i == 0))
+                {
+                    GameObject buildToolBlock = GetBuildObjectForIndex(i + j * 10, new Vector3(10 * 12 + j * 10, nStartY - i*CubeSize, nStartZ));
+                    buildToolBlock.name = "SB" + (i + j * 10).ToString();
+                    BuildCube cb2 = buildToolBlock.GetComponent<BuildCube>();
+                    cb2.buildControl = this;
+                    cb2.BlockType = "tool";
+
+                    // Rows 10 and 11 of column 0 are turned into the vertical and horizontal lift
+                    // tools and take their palette colours.
+                    if (i == 10 && j == 0)
+                    {
+                        cb2.blockSprite.color = Colours[i];
+                        cb2.BlockNumber = (int)Common.GoonValues.GRID_VLIFT;
+                        buildToolBlock.transform.localScale = new Vector3((CubeSize / 2) - Padding, CubeSize - Padding, CubeSize - Padding);
+                    }
+                    else if (i == 11 && j == 0)
+                    {
+                        cb2.blockSprite.color = Colours[i];
+                        cb2.BlockNumber = (int)Common.GoonValues.GRID_HLIFT;
+                        buildToolBlock.transform.localScale = new Vector3(CubeSize - Padding, (CubeSize / 2) - Padding, CubeSize - Padding);
+                    }
+                    else if (j == 1 && i == 0)
+                    {
+                        cb2.BlockNumber = SelectValue;
+                        cb2.blockSprite.color = Color.yellow;
+                    }
+                    else
+                    {
+                        // Goon tools in rows 2 to 9 keep their prefab colours; only the base-block
+                        // tools are tinted.
+                        if (i < 2 || i > 11)
+                        {
+                            cb2.blockSprite.color = Colours[i];
+                        }
+                        cb2.BlockNumber = i + j * 10;
+                    }
+
+                    BuildToolBlocks.Add(buildToolBlock);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Destroy takes effect at the end of the frame, so the collider still exists for the rest of
+    /// this frame.
+    /// </summary>
+    private void RemoveHitBox(GameObject target)
+    {
+        BoxCollider cb1 = target.GetComponent<BoxCollider>();
+        Destroy(cb1);
+    }
+
+    /// <summary>
+    /// Clears the active tool and restores full opacity on every palette block.
+    /// </summary>
+    public void DeselectBlocks()
+    {
+        SelectedGridBlock = null;
+
+        foreach (GameObject go in BuildToolBlocks)
+        {
+            if (go != null)
+            {
+                BuildCube bc = go.GetComponent<BuildCube>();
+                bc.DeselectMe();
+            }
+        }
+    }
+
+    void Update()
+    {
+    }
+
+    /// <summary>
+    /// Copies each cube's BlockNumber back into the level data, using the row-major order in which
+    /// BuildGridBlocks was filled.
+    /// </summary>
+    private void SetLevelGridFromBuild()
+    {
+        int i = 0;
+        int j = 0;
+
+        foreach (GameObject go in BuildGridBlocks)
+        {
+            BuildCube bc = go.GetComponent<BuildCube>();
+            Common.BuilderLevel[j, i].blockValue = bc.BlockNumber;
+            
+            i++;
+            if (i == nGridX)
+            {
+                i = 0;
+                j++;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Rewrites Levels.txt as "title#data" lines sorted by title. Any existing line whose title
+    /// matches LevelTitleText is dropped before the current level is added.
+    /// </summary>
+    private void SaveLevelData()
+    {
+        try
+        {
+            using (StreamReader reader = new StreamReader("LevelData/Levels.txt"))
+            {
+                Common.LevelTitles.Clear();
+                Common.LevelArrays.Clear();
+                
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                {
+                    // Each line must contain a '#'; a line without one has no second part and
+                    // throws, which falls into the catch below.
+                    string[] lineBits2 = line.Split('#');
+                    if (lineBits2[0] != LevelTitleText)
+                    {
+                        Common.LevelTitles.Add(lineBits2[0]);
+                        Common.LevelArrays.Add(lineBits2[1]);
+                    }
+                }
+                Common.LevelTitles.Add(levelTitleText);
+				Common.LevelArrays.Add(CreateSaveArray());
+				LevelTitleText = levelTitleText;
+                Common.BuilderLevelTitle = LevelTitleText;
+                
+				int i = 0;
+				// SortedDictionary.Add throws on a duplicate title, so the list may contain each
+				// title only once.
+				SortedDictionary<string, string> dictionarySort = new SortedDictionary<string, string>();
+				foreach (string lt in Common.LevelTitles)
+				{
+					dictionarySort.Add(lt, Common.LevelArrays[i]);
+					i++;
+				}
+				
+				Common.LevelTitles.Clear();
+				Common.LevelArrays.Clear();
+				foreach (string tl in dictionarySort.Keys) {
+					Common.LevelTitles.Add(tl);
+					Common.LevelArrays.Add(dictionarySort[tl]);
+				}
+            }
+
+            
+            StringBuilder sb = new StringBuilder();
+            int j = 0;
+            foreach (string p in Common.LevelTitles)
+            {
+                sb.AppendFormat("{0}#{1}{2}", p, Common.LevelArrays[j], Environment.NewLine);
+                j++;
+            }
+            
+            File.WriteAllText("LevelData/Levels.txt", sb.ToString());
+        }
+        catch (Exception e)
+        {
+            // Let the user know what went wrong.
+            Debug.Log("The file could not be read:");
+            Debug.Log(e.Message);
+        }		
+
+	}
+	
+	/// <summary>
+	/// Joins the cells row by row with a comma after each one. TrimEnd only strips whitespace, so
+	/// the trailing comma stays.
+	/// </summary>
+	public string CreateSaveArray()
+	{
+		string saveString = string.Empty;
+		
+        for (int j = 0; j < nGridY; j++)
+        {
+            for (int i = 0; i < nGridX; i++)
+            {
+                saveString = saveString + Common.BuilderLevel[j, i] + ",";
+            }
+        }
+		return saveString.TrimEnd();
+	}
+	
+	
+	/// <summary>
+	/// Runs several times per frame, so the button actions below fire only on the frame of the
+	/// click.
+	/// </summary>
+	void OnGUI()
+	{	
+		if (GUI.Button(new Rect(5, 85, 100, 60), "PLAY")) {
+            // Board edits are pushed into Common.BuilderLevel before leaving the scene, so the
+            // game scene plays the edited layout.
+            SetLevelGridFromBuild();
+			TransitionHelper.FadeOutToNewScene("Game");
+		}
+
+		if (GUI.Button(new Rect(5, 165, 100, 60), "NEW")) {
+			Common.ClearEditorLevel();
+			Common.LoadLevelEditor();
+		}
+
+		if (GUI.Button(new Rect(5, 245, 100, 60), "OPEN")) {
+			loadFileBrowser.ShowBrowser("Choose Level File...", OnLoadFileSelected);
+		}
+
+		if (GUI.Button(new Rect(5, 325, 100, 60), "SAVE")) {
+			SetLevelGridFromBuild();
+			if (Common.cachedSaveFilename == string.Empty)
+			{
+				SaveAs();
+			}
+			else
+			{
+				Save();
+			}
+		}
+		
+		if (GUI.Button(new Rect(5, 405, 100, 60), "SAVE AS...")) {
+			SetLevelGridFromBuild();
+			SaveAs();
+		}
+
+		if (GUI.Button(new Rect(5, 485, 100, 60), "BACK")) {
+			TransitionHelper.FadeOutToNewScene("Intro");
+		}
+		
+		GUI.Label(new Rect(110, 85, 150, 20), "Properties");
+		GUI.Label(new Rect(110, 125, 150, 40), "Block Type: " + GetStringTypeForBlock(selectedGridBlockX, selectedGridBlockY));
+		
+		// The colour-change options panel is shown only while the selected cell holds a
+		// colour-change goon.
+		if (GoonTypes.IsColourChange(Common.BuilderLevel[selectedGridBlockY, selectedGridBlockX].blockValue))
+		{
+			BuildCube blockBase = gridBaseBlocks[selectedGridBlockY, selectedGridBlockX].GetComponent<BuildCube>();
+			blockBase.colourChangeProperties.OnGUI(110, 215);
+		}
+	}
+	
+	private void Save()
+	{
+		saveFileBrowser.ShowBrowser("Choose Save Location...", OnSaveFileSelected);
+	}
+
+	private void SaveAs()
+	{
+		saveFileBrowser.ShowBrowser("Choose Save Location...", OnSaveFileSelected);
+	}
+
+	/// <summary>
+	/// Reads the first line as comma-separated cells in row-major order, then reloads the editor
+	/// scene so the board is rebuilt from the new data.
+	/// </summary>
+	public void OnLoadFileSelected(string filename)
+	{
+		Debug.Log("Load file selected: " + filename);
+		try
+		{
+			// Create an instance of StreamReader to read from a file.
+			// The using statement also closes the StreamReader.
+			using (StreamReader sr = new StreamReader(filename))
+			{
+
+				string line = sr.ReadLine();
+
+				string[] lineBits = line.Split(',');
+				int counter = 0;
+				for (int j = 0; j < nGridY; j++)
+				{
+					for (int i = 0; i < nGridX; i++)
+					{
+						Common.BuilderLevel[j, i] = new GridBlockData(lineBits[i + counter]);
+						Debug.Log("Level block read: " + Common.BuilderLevel[j, i].blockValue);
+					}
+					// The row offset steps by 10, which equals nGridX, so cell (i, j) reads entry
+					// j * 10 + i.
+					counter = counter + 10;
+				}
+
+			}
+		}
+		catch (Exception e)
+		{
+			// Let the user know what went wrong.
+			Debug.Log("The file could not be read:");
+			Debug.Log(e.Message);
+		}
+
+		Debug.Log("Level Loaded...");
+		
+		// Runs even when reading fails, so the editor reloads with whatever data was already in
+		// Common.BuilderLevel.
+		Common.LoadLevelEditor();
+	}
+
+	/// <summary>
+	/// Writes only the cell string, with no title, which is the same single-line format
+	/// OnLoadFileSelected reads.
+	/// </summary>
+	public void OnSaveFileSelected(string filename)
+	{
+		string myArray = CreateSaveArray();
+		try
+		{
+		    File.WriteAllText(filename, myArray);                    
+        }
+		catch (Exception e)
+		{
+			// Let the user know what went wrong.
+			Debug.Log("The file could not be read:");
+			Debug.Log(e.Message);
+		}		
+		
+	}
+	
+
+}

@@ -1,0 +1,53 @@
+  /// <summary>
+  /// One level-grid cell: a block value plus an optional list of colour-change steps.
+  /// </summary>
+  public class GridBlockData {
+
+    public int blockValue;
+    public ColourChangeProperties colourChangeProperties = new ColourChangeProperties();
+
+    public GridBlockData(int newVal) {
+      blockValue = newVal;
+    }
+
+    /// <summary>
+    /// Parses "value$colour&amp;duration$colour&amp;duration...". For example, "5$3&amp;0.5" gives
+    /// value 5 with one step of colour 3 lasting 0.5. A missing "&amp;" part throws
+    /// IndexOutOfRangeException. Bad numbers throw FormatException.
+    /// </summary>
+    public GridBlockData(string newData) {
+
+      string[] arrays = newData.Split(new char[] { '$' });
+
+      blockValue = System.Convert.ToInt32(arrays[0]);
+
+      for(int j = 1; j < arrays.Length; ++j) {
+        string[] arrays1 = arrays[j].Split(new char[] { '&' });
+
+        // float.Parse uses the current culture, and so does ToString on the way out.
+        colourChangeProperties.AddNewNode(System.Convert.ToInt32(arrays1[0]), float.Parse(arrays1[1]));
+      }
+    }
+
+    /// <summary>
+    /// This does not override object.ToString because it has no override keyword. It is only called
+    /// when the static type is GridBlockData.
+    /// </summary>
+    public string ToString() {
+
+      string tmpStr = string.Empty;
+
+      tmpStr += blockValue.ToString();
+
+      for(int j = 0; j < colourChangeProperties.colourChangeNodes.Count; ++j) {
+
+        tmpStr += "$";
+        tmpStr += colourChangeProperties.colourChangeNodes[j].Colour.ToString();
+        tmpStr += "&";
+        tmpStr += colourChangeProperties.colourChangeNodes[j].Duration.ToString();
+      }
+
+      return tmpStr;
+    }
+      
+  }

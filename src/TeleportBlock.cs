@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to Block; its behaviour comes from the base class.
+/// </summary>
+public class TeleportBlock : Block
+{
+    public TeleportBlock()
+    {
+    }
+}

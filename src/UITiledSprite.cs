@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class UITiledSprite : UISlicedSprite
+{
+
+	public override UISprite.Type type
+	{
+		get { 
+			return UISprite.Type.Tiled;	
+		}
+	}
+}

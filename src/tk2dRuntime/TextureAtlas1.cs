@@ -1,0 +1,24 @@
+using UnityEngine;
+
+using System;
+
+/// <summary>
+/// Flags use only the top byte, so the low 24 bits stay clear.
+/// </summary>
+[System.Flags]
+public enum tk2dTileFlags
+{
+	None = 0x00000000,
+    FlipX = 0x01000000,
+    FlipY = 0x02000000,
+    Rot90 = 0x04000000,
+}
+
+namespace tk2dRuntime
+{
+    public interface ISpriteCollectionForceBuild
+    {
+        bool UsesSpriteCollection(tk2dSpriteCollectionData spriteCollection);
+        void ForceBuild();
+    }
+}
