@@ -1,0 +1,3 @@
+public static class Common { }
+public class ColourChangeProperties { }
+public class ShopController { }

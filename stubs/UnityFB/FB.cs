@@ -1,0 +1,1 @@
+namespace UnityFB { public static class FB { } public class FBResponse {} public class FBProfile {} public class FBFriends {} }
