@@ -87,124 +87,124 @@ public class BuildControl : MonoBehaviour
             case (int)Common.GoonValues.GRID_WALL:
                 return "Wall";
 
-            case GoonTypes.STANDARD_RED:
+            case GoonTypes.RED_STANDARD:
                 return "Red Goon (Standard)";
 
-            case GoonTypes.STANDARD_ORANGE:
+            case GoonTypes.ORANGE_STANDARD:
                 return "Orange Goon (Standard)";
 
-            case GoonTypes.STANDARD_YELLOW:
+            case GoonTypes.YELLOW_STANDARD:
                 return "Yellow Goon (Standard)";
 
-            case GoonTypes.STANDARD_GREEN:
+            case GoonTypes.GREEN_STANDARD:
                 return "Green Goon (Standard)";
 
-            case GoonTypes.STANDARD_LIGHTBLUE:
+            case GoonTypes.LIGHT_BLUE_STANDARD:
                 return "Light Blue Goon (Standard)";
 
-            case GoonTypes.STANDARD_BLUE:
+            case GoonTypes.BLUE_STANDARD:
                 return "Blue Goon (Standard)";
 
-            case GoonTypes.STANDARD_DARKBLUE:
+            case GoonTypes.DARK_BLUE_STANDARD:
                 return "Dark Blue Goon (Standard)";
 
-            case GoonTypes.STANDARD_DARKPURPLE1:
+            case GoonTypes.DARK_PINK_STANDARD:
                 return "Dark Pink Goon (Standard)";
 
-            case GoonTypes.STANDARD_DARKPURPLE2:
+            case GoonTypes.DARK_PINK_STANDARD_2:
                 return "Dark Pink Goon (Standard)";
 
-            case GoonTypes.STANDARD_PINK:
+            case GoonTypes.PINK_STANDARD:
                 return "Pink Goon (Standard)";
 
-            case GoonTypes.ANTIGRAV_RED:
+            case GoonTypes.RED_ANTIGRAV:
                 return "Red Goon AntiGrav";
 
-            case GoonTypes.ANTIGRAV_ORANGE:
+            case GoonTypes.ORANGE_ANTIGRAV:
                 return "Orange Goon AntiGrav";
 
-            case GoonTypes.ANTIGRAV_YELLOW:
+            case GoonTypes.YELLOW_ANTIGRAV:
                 return "Yellow Goon AntiGrav";
 
-            case GoonTypes.ANTIGRAV_GREEN:
+            case GoonTypes.GREEN_ANTIGRAV:
                 return "Green Goon AntiGrav";
 
-            case GoonTypes.ANTIGRAV_LIGHTBLUE:
+            case GoonTypes.LIGHT_BLUE_ANTIGRAV:
                 return "Light Blue Goon AntiGrav";
 
-            case GoonTypes.ANTIGRAV_BLUE:
+            case GoonTypes.BLUE_ANTIGRAV:
                 return "Blue Goon AntiGrav";
 
-            case GoonTypes.ANTIGRAV_DARKBLUE:
+            case GoonTypes.DARK_BLUE_ANTIGRAV:
                 return "Dark Blue Goon AntiGrav";
 
-            case GoonTypes.ANTIGRAV_DARKPURPLE1:
+            case GoonTypes.DARK_PINK_ANTIGRAV:
                 return "Dark Pink Goon AntiGrav";
 
-            case GoonTypes.ANTIGRAV_DARKPURPLE2:
+            case GoonTypes.DARK_PINK_ANTIGRAV_2:
                 return "Dark Pink Goon AntiGrav";
 
-            case GoonTypes.ANTIGRAV_PINK:
+            case GoonTypes.PINK_ANTIGRAV:
                 return "Pink Goon AntiGrav";
 
-            case GoonTypes.BOMB_RED:
+            case GoonTypes.RED_BOMB:
                 return "Red Goon Bomb";
 
-            case GoonTypes.BOMB_ORANGE:
+            case GoonTypes.ORANGE_BOMB:
                 return "Orange Goon Bomb";
 
-            case GoonTypes.BOMB_YELLOW:
+            case GoonTypes.YELLOW_BOMB:
                 return "Yellow Goon Bomb";
 
-            case GoonTypes.BOMB_GREEN:
+            case GoonTypes.GREEN_BOMB:
                 return "Green Goon Bomb";
 
-            case GoonTypes.BOMB_LIGHTBLUE:
+            case GoonTypes.LIGHT_BLUE_BOMB:
                 return "Light Blue Goon Bomb";
 
-            case GoonTypes.BOMB_BLUE:
+            case GoonTypes.BLUE_BOMB:
                 return "Blue Goon Bomb";
 
-            case GoonTypes.BOMB_DARKBLUE:
+            case GoonTypes.DARK_BLUE_BOMB:
                 return "Dark Blue Goon Bomb";
 
-            case GoonTypes.BOMB_DARKPURPLE1:
+            case GoonTypes.DARK_PINK_BOMB:
                 return "Dark Pink Goon Bomb";
 
-            case GoonTypes.BOMB_DARKPURPLE2:
+            case GoonTypes.DARK_PINK_BOMB_2:
                 return "Dark Pink Goon Bomb";
 
-            case GoonTypes.BOMB_PINK:
+            case GoonTypes.PINK_BOMB:
                 return "Pink Goon Bomb";
 
-            case GoonTypes.COLOURCHANGE_RED:
+            case GoonTypes.RED_COLOURCHANGE:
                 return "Red Goon ColourChange";
 
-            case GoonTypes.COLOURCHANGE_ORANGE:
+            case GoonTypes.ORANGE_COLOURCHANGE:
                 return "Orange Goon ColourChange";
 
-            case GoonTypes.COLOURCHANGE_YELLOW:
+            case GoonTypes.YELLOW_COLOURCHANGE:
                 return "Yellow Goon ColourChange";
 
-            case GoonTypes.COLOURCHANGE_GREEN:
+            case GoonTypes.GREEN_COLOURCHANGE:
                 return "Green Goon ColourChange";
 
-            case GoonTypes.COLOURCHANGE_LIGHTBLUE:
+            case GoonTypes.LIGHT_BLUE_COLOURCHANGE:
                 return "Light Blue Goon ColourChange";
 
-            case GoonTypes.COLOURCHANGE_BLUE:
+            case GoonTypes.BLUE_COLOURCHANGE:
                 return "Blue Goon ColourChange";
 
-            case GoonTypes.COLOURCHANGE_DARKBLUE:
+            case GoonTypes.DARK_BLUE_COLOURCHANGE:
                 return "Dark Blue Goon ColourChange";
 
-            case GoonTypes.COLOURCHANGE_DARKPURPLE1:
+            case GoonTypes.DARK_PINK_COLOURCHANGE:
                 return "Dark Pink Goon ColourChange";
 
-            case GoonTypes.COLOURCHANGE_DARKPURPLE2:
+            case GoonTypes.DARK_PINK_COLOURCHANGE_2:
                 return "Dark Pink Goon ColourChange";
 
-            case GoonTypes.COLOURCHANGE_PINK:
+            case GoonTypes.PINK_COLOURCHANGE:
                 return "Pink Goon ColourChange";
 
 
@@ -268,22 +268,22 @@ public class BuildControl : MonoBehaviour
         gridGoonsColourChange[y, x].SetActive(false);
 
         // GOONS
-        if ((newValue >= GoonTypes.STANDARD_RED) && (newValue <= GoonTypes.STANDARD_PINK))
+        if ((newValue >= GoonTypes.RED_STANDARD) && (newValue <= GoonTypes.PINK_STANDARD))
         {
             gridGoonsStandard[y, x].SetActive(true);
             SetSpriteFromIndex(gridGoonsStandard[y, x].GetComponent<tk2dSprite>(), newValue);
         }
-        else if ((newValue >= GoonTypes.ANTIGRAV_RED) && (newValue <= GoonTypes.ANTIGRAV_PINK))
+        else if ((newValue >= GoonTypes.RED_ANTIGRAV) && (newValue <= GoonTypes.PINK_ANTIGRAV))
         {
             gridGoonsAntiGrav[y, x].SetActive(true);
             SetSpriteFromIndex(gridGoonsAntiGrav[y, x].GetComponent<tk2dSprite>(), newValue);
         }
-        else if ((newValue >= GoonTypes.BOMB_RED) && (newValue <= GoonTypes.BOMB_PINK))
+        else if ((newValue >= GoonTypes.RED_BOMB) && (newValue <= GoonTypes.PINK_BOMB))
         {
             gridGoonsBomb[y, x].SetActive(true);
             SetSpriteFromIndex(gridGoonsBomb[y, x].GetComponent<tk2dSprite>(), newValue);
         }
-        else if ((newValue >= GoonTypes.COLOURCHANGE_RED) && (newValue <= GoonTypes.COLOURCHANGE_PINK))
+        else if ((newValue >= GoonTypes.RED_COLOURCHANGE) && (newValue <= GoonTypes.PINK_COLOURCHANGE))
         {
             gridGoonsColourChange[y, x].SetActive(true);
             SetSpriteFromIndex(gridGoonsColourChange[y, x].GetComponent<tk2dSprite>(), newValue);

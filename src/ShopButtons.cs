@@ -21,7 +21,7 @@ public class ShopButtons : MonoBehaviour {
 		{
 			if(this.name == "BackFromStoreButton")
 			{
-				SoundManager.Instance.PlaySound("SFX/ButtonClickGO");
+				SoundManager.Instance.PlaySound("SFX/ButtonClickGO", false, false, false, true);
 				// Shrinks the back button by 5 on x and y each time it is pressed.
 				this.transform.localScale -= new Vector3(5, 5, 0);
 				controller.BackFromStore();
@@ -30,7 +30,7 @@ public class ShopButtons : MonoBehaviour {
 			{
 				// Every visible button other than back plays this sound, even one whose name
 				// matches nothing below.
-				SoundManager.Instance.PlaySound("SFX/PlingGO");
+				SoundManager.Instance.PlaySound("SFX/PlingGO", true, false, false, false);
 			}
 			
 			if(this.name == "StoreButtonBacker1")

@@ -5,6 +5,7 @@ using Holoville.HOTween.Plugins;
 
 public class TutorialsController : TutorialsBaseController
 {
+	const float LEVEL_ANIMATION_TIME = 1.0f;
 	//Page1
 	public GameObject BlueGoon;
 	public GameObject BlueGoon1_1;

@@ -94,6 +94,7 @@ namespace UnityEngine
         public Shader shader;
         public Texture mainTexture;
         public Color color = Color.white;
+        public int renderQueue;
         public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
         public Material(Shader shader) { this.shader = shader; name = shader?.name; }
         public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; }
