@@ -35,8 +35,8 @@ public class CollisionResult
 				}
 				if (_didCollide)
 				{
-					// Either block being a bomb makes the whole join a bomb join.
-					if (GoonTypes.IsBomb(firstBlock.GoonIndex) || GoonTypes.IsBomb(secondBlock.GoonIndex))
+					// Either block being a bomb makes the whole join a bomb join; IsBomb takes type ids.
+					if (GoonTypes.IsBomb(firstBlock.GoonIndex + 1) || GoonTypes.IsBomb(secondBlock.GoonIndex + 1))
 					{
 						_specialJoinProperty = SpecialJoinProperty.MatchBombJoin;
 					}

@@ -55,11 +55,13 @@ public class Goon : Block
         set
         {
             _BlockNumber = value;
+            ExplosionTint = GoonTypes.GetExplosionTint(value);
 
-            // Destroys the previous animation library before loading the one for the new colour.
+            // Destroys the previous animation library before loading the one for the new colour's
+            // standard form (the sprite is always the standard one; decorations mark the form).
             DestroyImmediate(animLibGO, true);
 
-            animLibGO = Instantiate(Resources.Load("SpriteAnimations/" + GoonTypes.GetAnimLibName(GoonTypes.GetBaseGoonType(_BlockNumber + 1) - 1))) as GameObject;
+            animLibGO = Instantiate(Resources.Load("SpriteAnimations/" + GoonTypes.GetAnimLibName(GoonTypes.GetBaseGoonType(_BlockNumber)))) as GameObject;
 
             tk2dSpriteAnimation animLib = animLibGO.GetComponent<tk2dSpriteAnimation>();
 

@@ -138,38 +138,37 @@ using UnityEngine;
     }
 
     /// <summary>
-    /// Takes a zero-based goon index and adds one to get the type id, as IsMatched does. For
-    /// example, index 21 becomes id 22, RED_BOMB. Passing a type id directly would be off by one.
+    /// Takes a type id, as its callers pass; e.g. 22 is RED_BOMB.
     /// </summary>
     public static bool IsBomb(int goonType) {
 
-      var type = goonType + 1;
+      var type = goonType;
 
       return type == RED_BOMB || type == ORANGE_BOMB || type == YELLOW_BOMB || type == GREEN_BOMB || type == LIGHT_BLUE_BOMB || type == BLUE_BOMB || type == DARK_BLUE_BOMB || type == DARK_PINK_BOMB || type == DARK_PINK_BOMB_2 || type == PINK_BOMB;
     }
 
     /// <summary>
-    /// Also takes a zero-based index, so index 11 becomes id 12, RED_ANTIGRAV.
+    /// Also takes a type id, e.g. 12 is RED_ANTIGRAV.
     /// </summary>
     public static bool IsAntiGravity(int goonType) {
       
-      var type = goonType + 1;
+      var type = goonType;
 
       return type == RED_ANTIGRAV || type == ORANGE_ANTIGRAV || type == YELLOW_ANTIGRAV || type == GREEN_ANTIGRAV || type == LIGHT_BLUE_ANTIGRAV || type == BLUE_ANTIGRAV || type == DARK_BLUE_ANTIGRAV || type == DARK_PINK_ANTIGRAV || type == DARK_PINK_ANTIGRAV_2 || type == PINK_ANTIGRAV;
     }
 
     /// <summary>
-    /// Also takes a zero-based index, so index 31 becomes id 32, RED_COLOURCHANGE.
+    /// Also takes a type id, e.g. 32 is RED_COLOURCHANGE.
     /// </summary>
     public static bool IsColourChange(int goonType) {
-      var type = goonType + 1;
+      var type = goonType;
 
       return type == RED_COLOURCHANGE || type == ORANGE_COLOURCHANGE || type == YELLOW_COLOURCHANGE || type == GREEN_COLOURCHANGE || type == LIGHT_BLUE_COLOURCHANGE || type == BLUE_COLOURCHANGE || type == DARK_BLUE_COLOURCHANGE || type == DARK_PINK_COLOURCHANGE || type == DARK_PINK_COLOURCHANGE_2 || type == PINK_COLOURCHANGE;
     }
 
     /// <summary>
-    /// Unlike the Is* checks, this takes a type id, not a zero-based index. All four forms of a
-    /// colour share one tint. Any id outside 2-41 falls back to white.
+    /// Like the Is* checks, this takes a type id; Goon sets it as ExplosionTint with its BlockNumber.
+    /// All four forms of a colour share one tint. Any id outside 2-41 falls back to white.
     /// </summary>
     public static Color GetExplosionTint(int goonType) {
 

@@ -90,9 +90,12 @@ public class ImpossibilityTest
     static List<List<Goon>> CountGoons(PlayAreaGrid grid)
     {
         bool hasMovingBlocks = HasLifts(grid);
-        // Ten slots, one per base colour index; higher values are logged and skipped.
+        // Twelve slots indexed by standard id 2-11 (0 and 1 stay empty); higher values are logged
+        // and skipped.
         List<List<Goon>> countedGoonList = new List<List<Goon>>
         {
+            new List<Goon>(),
+            new List<Goon>(),
             new List<Goon>(),
             new List<Goon>(),
             new List<Goon>(),
