@@ -224,6 +224,9 @@ namespace UnityEngine
 
         /// <summary>Builds a scene by name; set by the host. Objects it makes are awoken after it returns.</summary>
         public static Action<string> SceneBuilder;
+        /// <summary>Plug-in stand-ins' per-frame work (tweens) runs after the Update pass; OnReset clears it.</summary>
+        public static event Action OnFrame;
+        public static event Action OnReset;
         public static string LoadedLevelName { get; private set; } = "";
         internal static string pendingLevel;
         public static bool Building { get; private set; }
@@ -238,6 +241,7 @@ namespace UnityEngine
             objects.Clear(); pendingDestroy.Clear(); coroutines.Clear(); deferredAwake.Clear();
             pendingLevel = null; LoadedLevelName = ""; Time.time = 0; FrameCount = 0; fixedAccumulator = 0;
             GUI.Reset(); Input.Clear();
+            OnReset?.Invoke();
         }
 
         /// <summary>Destroys all objects not kept by DontDestroyOnLoad and runs the scene's builder.</summary>
@@ -267,6 +271,7 @@ namespace UnityEngine
                 foreach (var c in Live()) if (c.started) Send(c, "FixedUpdate", null);
             }
             foreach (var c in Live()) if (c.started) Send(c, "Update", null);
+            OnFrame?.Invoke();
             foreach (var co in coroutines.ToList()) StepCoroutine(co);
             coroutines.RemoveAll(co => co.done);
             foreach (var c in Live()) if (c.started) Send(c, "LateUpdate", null);
