@@ -99,7 +99,7 @@ public static partial class Scenes
             var anim = go.GetComponent<tk2dAnimatedSprite>();
             var sprite = go.GetComponent<tk2dSprite>();
             if (anim != null && anim.CurrentClip != null) sb.Append(" clip=").Append(anim.CurrentClip.name);
-            else if (sprite != null) sb.Append(" sprite=").Append(sprite.CurrentSpriteName);
+            else if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
             var text = go.GetComponent<TextMesh>();
             if (text != null) sb.Append(" text=\"").Append(text.text).Append('"');
             if (go.renderer != null && !go.renderer.enabled) sb.Append(" (hidden)");
