@@ -4,8 +4,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 port=${SERVERS_PORT:-5080}
-dotnet build -v q -nologo stubs/Servers/Servers.csproj >&2
-dotnet build -v q -nologo host/Host.csproj >&2
+dotnet build -v q -nologo -clp:NoSummary stubs/Servers/Servers.csproj >&2
+dotnet build -v q -nologo -clp:NoSummary host/Host.csproj >&2
 dotnet stubs/Servers/bin/Debug/net10.0/Servers.dll --urls "http://127.0.0.1:$port" >servers.log 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
