@@ -16,6 +16,8 @@ public static partial class Scenes
     public static void Start(string scene)
     {
         Engine.Reset();
+        typeof(SoundManager).GetField("_instance", Statics).SetValue(null, null);  // a fresh player: no sound manager yet,
+        TransitionHelper.Unlock();                                                 // no fade under way
         Screen.width = 320; Screen.height = 480;
         Engine.SceneBuilder = Build;
         foreach (var m in typeof(Scenes).GetMethods(Statics).Where(m => m.Name.StartsWith("Prefabs") && m.GetParameters().Length == 0))

@@ -145,11 +145,12 @@ public class IntroScreen : MonoBehaviour
 		
 		tk2dSprite SoundButtonSmallSprite = SoundButtonSmall.GetComponent<tk2dSprite>();
 		
-		// The sound manager starts with sound on, so a saved -1 is applied by toggling once.
+		// A saved -1 is applied by toggling the sound manager only while it is still on: it lasts
+		// across scenes, so a return to the intro finds it already off.
 		if(PlayerPrefs.GetInt("SoundSetting") == -1)
 		{
 			SoundButtonSmallSprite.SetSprite("NoSoundButtonSmall");
-			SoundManager.Instance.ToggleSound();
+			if(SoundManager.Instance.soundOn) SoundManager.Instance.ToggleSound();
 		}
 		else
 		{
@@ -161,7 +162,7 @@ public class IntroScreen : MonoBehaviour
 		if(PlayerPrefs.GetInt("MusicSetting") == -1)
 		{
 			MusicButtonSmallSprite.SetSprite("NoMusicButtonSmall");
-			SoundManager.Instance.ToggleMusic();
+			if(SoundManager.Instance.musicOn) SoundManager.Instance.ToggleMusic();
 		}
 		else
 		{
