@@ -8,13 +8,11 @@ using Xunit;
 public class StagesTests : GameTest
 {
     /// <summary>Opens Stages on a stage with LevelStats built from one character a level (missing ones locked).</summary>
-    static void Open(string stats, int stage = 1)
+    static void Open(string stats, int stage = 1, string scene = "Stages")
     {
-        PlayerPrefs.SetString("LevelStats", string.Join(",", stats.PadRight(78, '1').ToCharArray()));
+        PlayerPrefs.SetString("LevelStats", string.Join(",", stats.PadRight(79, '1').ToCharArray()));
         Common.CurrentStage = stage;
-        TransitionHelper.Unlock();
-        SoundManager.Instance.soundOn = true;
-        Scenes.Start("Stages");
+        Scenes.Start(scene);
     }
 
     static StagesScript Stages { get { return Find("StageControl").GetComponent<StagesScript>(); } }
@@ -24,8 +22,9 @@ public class StagesTests : GameTest
     public void FinishedFirstLevelOpensTheSecondOnItsGrid()
     {
         PlayerPrefs.SetInt("CoinMultiplier", 2);
-        Open("20");
-        Run("wait 90");
+        Open("20", 1, "Intro");
+        Run("click PlayButton", "wait 150");
+        Assert.Equal("Stages", Application.loadedLevelName);
         Assert.Equal(13, Engine.SceneObjects.Count(o => o.name == "StageBacker(Clone)"));
         Assert.Equal(78, Engine.SceneObjects.Count(o => System.Text.RegularExpressions.Regex.IsMatch(o.name, @"^S\d+_L\d$")));
         Assert.Equal("SwagBagX2", Find("SwagBag").GetComponent<tk2dSprite>().spriteName);
@@ -121,7 +120,7 @@ public class StagesTests : GameTest
         Run("click S3_L2");
         Assert.Equal(3, Common.CurrentStage);
         Assert.Equal(14, Common.CurrentLevel);
-        Assert.Equal(Common.levelData[14, 10, 3].ToString(), Common.BuilderLevel[10, 3].ToString());
+        Assert.True(Enumerable.Range(0, 120).All(i => Common.levelData[14, i / 10, i % 10].ToString() == Common.BuilderLevel[i / 10, i % 10].ToString()));
         foreach (var (button, scene) in new[] { ("S1_L0", "Tutorials"), ("S4_L0", "TutorialsAntiGrav"), ("S5_L0", "TutorialsBomb"),
             ("S6_L0", "TutorialsColourChange"), ("S4_L1", "Game"), ("StoreButton", "Shop") })
         {
