@@ -59,10 +59,10 @@ public class GameButtons : MonoBehaviour {
 		}
 
 		// RestartCounter starts at -1, so the first pulse fires on the frame it reaches 0 and then
-		// every 140 frames while play continues.
+		// every 140 frames, also while the "can not be completed" notice holds play paused.
 		if (controller.CannotWinLevel && this.name == "RetryButton") {
 			RestartCounter++;
-			if(RestartCounter % 140 == 0 && Controller.State.IsPlaying)
+			if(RestartCounter % 140 == 0)
 				this.RetryButtonOut();
 		}
 	}

@@ -119,11 +119,15 @@ public class InGameState
     /// <summary>
     /// A level whose index plus one is a multiple of 6 (5, 11, ...) ends a stage. The first time a
     /// stage is finished, its bonus flag goes from "0" to "1" and the Fruity scene loads instead of
-    /// the next level. StageBonuses needs an entry at CurrentStage + 1.
+    /// the next level. StageBonuses needs an entry at CurrentStage + 1. After the last level (77),
+    /// which has neither, Completed loads.
     /// </summary>
     public void NextLevel()
     {
-        if ( ( Common.CurrentLevel + 1 ) % 6 == 0 ) {
+        if ( Common.CurrentLevel == 77 ) {
+            TransitionHelper.FadeOutToNewScene( "Completed" );
+        }
+        else if ( ( Common.CurrentLevel + 1 ) % 6 == 0 ) {
             string[] stageBonuses = PlayerPrefs.GetString( "StageBonuses" ).Split( ',' );
             if ( stageBonuses[ Common.CurrentStage + 1 ] == "0" ) {
                 stageBonuses[ Common.CurrentStage + 1 ] = "1";
@@ -542,11 +546,11 @@ public class InGameState
 
     /// <summary>
     /// The counter drops before the check, so using the last attempt (1 to 0) opens the retries
-    /// window instead of reloading.
+    /// window instead of reloading. It stops at 0: a completed level can be started with none left.
     /// </summary>
     public void RetryLevel()
     {
-        PlayerPrefs.SetInt( "RetryCounter", PlayerPrefs.GetInt( "RetryCounter" ) - 1 );
+        PlayerPrefs.SetInt( "RetryCounter", Mathf.Max( 0, PlayerPrefs.GetInt( "RetryCounter" ) - 1 ) );
 
         Controller.HackTellControllerRetriesString( PlayerPrefs.GetInt( "RetryCounter" ).ToString() );
 

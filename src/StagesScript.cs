@@ -39,10 +39,10 @@ public class StagesScript : MonoBehaviour {
     public GameObject SoundButtonClick; 
 	// Use this for initialization
 	void Start () {
-        // Opens a fresh, non-challenge session and clears any swipe state left from the previous
-        // scene.
+        // Opens a fresh, non-challenge session (no in-game EditorButton either: that is for levels
+        // played from the editor) and clears any swipe state left from the previous scene.
         MobFox.RequestInterstitial();
-		Common.IsChallengeMode = false;
+		Common.IsChallengeMode = GameButtons.ShowEditorButtons = false;
 		TransitionHelper.FadeIn();
 		SwipeHandler.Invalidate();		
 		// Only traces duplicate level files; it changes no state.
