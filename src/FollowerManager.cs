@@ -29,8 +29,8 @@ public class FollowerManager {
 	
     public void Update() {	
     	for (int idx = 0; idx < _children.Count; idx++) {
-    		// Only x and y track the parent; each child keeps its own z.
-    		_children[idx].transform.position = _parent.transform.position + new Vector3(_offsets[idx].x, _offsets[idx].y, _children[idx].transform.position.z);
+    		// Only x and y track the parent; each child keeps its own z (the parent's z is not added).
+    		_children[idx].transform.position = new Vector3(_parent.transform.position.x + _offsets[idx].x, _parent.transform.position.y + _offsets[idx].y, _children[idx].transform.position.z);
     	}
     }
 }
