@@ -21,7 +21,7 @@ namespace Billing
         /// <summary>Calls back with the products bought and paid so far.</summary>
         public static void RestorePurchases(Action<string[]> onRestored) { onRestored(bought.ToArray()); }
 
-        /// <summary>Only a test's own call sets it; by default every answer is unpaid.</summary>
-        public static void AnswerPaidForTests(bool paid) { answerPaid = paid; }
+        /// <summary>Only a test's own call sets it; by default every answer is unpaid. Turning it off forgets what was bought.</summary>
+        public static void AnswerPaidForTests(bool paid) { answerPaid = paid; if (!paid) bought.Clear(); }
     }
 }
