@@ -25,6 +25,8 @@ public static class MobFox
 	
 	public static void RequestBanner()
 	{
+		Initialise();
+		NetworkHelper.HTTPGetRequest(k_bannerApiEndpoint + GetBannerParameterString(), OnBannerResponse);
 	}
 	
 	public static void HideAdverts()
@@ -66,6 +68,8 @@ public static class MobFox
 
 	public static void RequestInterstitial()
 	{
+		Initialise();
+		NetworkHelper.HTTPGetRequest(k_interstitialApiEndpoint + GetInterstitialParameterString(), OnInterstitialResponse);
 	}
 	
 	private static string GetBannerParameterString()

@@ -12,7 +12,7 @@ public static class WebConfig
 	public static bool IsSetToTrue( string settingName )
 	{
 		int number;
-		return (s_settings[settingName] != null && 
+		return (s_settings.ContainsKey(settingName) && 
 				(s_settings[settingName] == "True" || 
 				 s_settings[settingName] == "true" ||
 				 (int.TryParse(s_settings[settingName], out number) && number != 0) ||

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class WebTests : GameTest
+{
+    [Fact]
+    public void ConfigLoadsAndAdsReachTheWebView()
+    {
+        var log = new List<string>();
+        Debug.Sink = log.Add;
+        Scenes.Start("Equipment");
+        WebConfig.Refresh();
+        MobFox.RequestBanner();
+        Run("wait 2");
+        Assert.Equal("true", WebConfig.Settings["ShowAds"]);
+        Assert.True(WebConfig.IsSetToTrue("ShowAds") && WebConfig.IsSetToTrue("ChallengesEnabled"));
+        Assert.False(WebConfig.IsSetToTrue("ShowMoreGames"));
+        string shown = log.Find(l => l.Contains("web view at 0,0 size 320x100: file://"));
+        Assert.Contains("Stand-in ad: banner", shown);
+        Assert.NotEqual("", PlayerPrefs.GetString("MFID"));
+
+        MobFox.RequestInterstitial();
+        Run("wait 2");
+        Assert.Contains("Stand-in ad: interstitial", log.Find(l => l.Contains("size 320x480")));
+    }
+
+    [Fact]
+    public void AcceptedTrueValuesAndAnAnswerWithoutAnAdIsIgnored()
+    {
+        foreach (string yes in new[] { "True", "true", "1", "-2", "Yes", "yes" })
+        {
+            WebConfig.Settings["Flag"] = yes;
+            Assert.True(WebConfig.IsSetToTrue("Flag"), yes);
+        }
+        foreach (string no in new[] { "false", "TRUE", "0", "no", "" })
+        {
+            WebConfig.Settings["Flag"] = no;
+            Assert.False(WebConfig.IsSetToTrue("Flag"), no);
+        }
+        Assert.False(WebConfig.IsSetToTrue("NoSuchSetting"));
+
+        var log = new List<string>();
+        Debug.Sink = log.Add;
+        typeof(MobFox).GetMethod("OnBannerResponse", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "<response type=\"noAd\"/>" });
+        Assert.Empty(log);
+    }
+}
