@@ -18,6 +18,7 @@ public static partial class Scenes
         Engine.Reset();
         typeof(SoundManager).GetField("_instance", Statics).SetValue(null, null);  // a fresh player: no sound manager yet,
         TransitionHelper.Unlock();                                                 // no fade under way
+        typeof(MobFox).GetField("k_clientID", Statics).SetValue(null, "");          // no ad client id read yet
         Screen.width = 320; Screen.height = 480;
         Engine.SceneBuilder = Build;
         foreach (var m in typeof(Scenes).GetMethods(Statics).Where(m => m.Name.StartsWith("Prefabs") && m.GetParameters().Length == 0))

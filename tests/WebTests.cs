@@ -10,20 +10,23 @@ public class WebTests : GameTest
     {
         var log = new List<string>();
         Debug.Sink = log.Add;
-        Scenes.Start("Equipment");
-        WebConfig.Refresh();
-        MobFox.RequestBanner();
-        Run("wait 2");
+        Scenes.Start("Intro");
+        Run("wait 2", "click FBButton", "click TwitterButton");
         Assert.Equal("true", WebConfig.Settings["ShowAds"]);
         Assert.True(WebConfig.IsSetToTrue("ShowAds") && WebConfig.IsSetToTrue("ChallengesEnabled"));
         Assert.False(WebConfig.IsSetToTrue("ShowMoreGames"));
         string shown = log.Find(l => l.Contains("web view at 0,0 size 320x100: file://"));
         Assert.Contains("Stand-in ad: banner", shown);
-        Assert.NotEqual("", PlayerPrefs.GetString("MFID"));
+        string clientId = PlayerPrefs.GetString("MFID");
+        Assert.NotEqual("", clientId);
+        Assert.Contains("[log] OpenURL: https://www.facebook.com/selralixgames", log);
+        Assert.Contains("[log] OpenURL: https://twitter.com/SelraLixGames", log);
 
         MobFox.RequestInterstitial();
         Run("wait 2");
         Assert.Contains("Stand-in ad: interstitial", log.Find(l => l.Contains("size 320x480")));
+        Scenes.Start("Intro");
+        Assert.Equal(clientId, PlayerPrefs.GetString("MFID"));
     }
 
     [Fact]
