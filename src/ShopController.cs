@@ -42,6 +42,7 @@ public class ShopController : MonoBehaviour
     /// <summary>Squid and token packs are used up when bought, so only the coin doubler is restored.</summary>
     void OnRestored(string[] productIds)
     {
+        Debug.Log("Shop: the store has " + productIds.Length + " paid purchase(s) to restore");
         foreach (string productId in productIds)
             if (productId == ProductIds[k_coinDoubler])
                 Grant(productId);
