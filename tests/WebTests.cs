@@ -30,7 +30,7 @@ public class WebTests : GameTest
     }
 
     [Fact]
-    public void AcceptedTrueValuesAndAnAnswerWithoutAnAdIsIgnored()
+    public void TrueValuesAnAnswerWithoutAnAdAndMoreGamesOffIPhone()
     {
         foreach (string yes in new[] { "True", "true", "1", "-2", "Yes", "yes" })
         {
@@ -44,9 +44,12 @@ public class WebTests : GameTest
         }
         Assert.False(WebConfig.IsSetToTrue("NoSuchSetting"));
 
+        Scenes.Start("Shop");
+        Scenes.Obj("MoreGamesButton").With<CompletedButton>();
         var log = new List<string>();
         Debug.Sink = log.Add;
         typeof(MobFox).GetMethod("OnBannerResponse", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "<response type=\"noAd\"/>" });
+        Run("click MoreGamesButton");
         Assert.Empty(log);
     }
 }
