@@ -11,13 +11,15 @@ public class ShopTests : GameTest
     {
         var log = new List<string>();
         Debug.Sink = log.Add;
-        Scenes.Start("Shop");
-        int dollars = Common.Dollars;
+        Scenes.Start("Intro");
+        Run("click StoreButton", "wait 120");
+        Assert.Equal("Shop", Application.loadedLevelName);
         foreach (string option in Options) Run("click " + option);
         Run("click RestorePurchasesButton");
         Assert.Equal(6, log.FindAll(l => l.Contains("was not paid for; nothing granted")).Count);
-        Assert.Equal(dollars, Common.Dollars);
-        Assert.False(PlayerPrefs.HasKey("dollars") || PlayerPrefs.HasKey("CoinMultiplier") || PlayerPrefs.HasKey("SkipLevelTokens"));
+        Assert.Contains("[log] Shop: the store has 0 paid purchase(s) to restore", log);
+        Assert.Equal(0, Common.Dollars);
+        Assert.True(PlayerPrefs.GetInt("dollars") == 0 && PlayerPrefs.GetInt("CoinMultiplier") == 1 && PlayerPrefs.GetInt("SkipLevelTokens") == 0);
 
         Find("StoreButtonBacker1").renderer.enabled = false;
         log.Clear();

@@ -22,8 +22,7 @@ public class WebTests : GameTest
         Assert.Contains("[log] OpenURL: https://www.facebook.com/selralixgames", log);
         Assert.Contains("[log] OpenURL: https://twitter.com/SelraLixGames", log);
 
-        MobFox.RequestInterstitial();
-        Run("wait 2");
+        Run("click PlayButton", "wait 150");
         Assert.Contains("Stand-in ad: interstitial", log.Find(l => l.Contains("size 320x480")));
         Scenes.Start("Intro");
         Assert.Equal(clientId, PlayerPrefs.GetString("MFID"));
