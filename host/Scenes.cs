@@ -59,7 +59,11 @@ public static partial class Scenes
     /// <summary>Runs frames; waits on pending web requests in real time so their answers arrive.</summary>
     public static void Wait(int frames)
     {
-        for (int i = 0; i < frames; i++) Engine.Step();
+        for (int i = 0; i < frames; i++)
+        {
+            while (Engine.WaitingOnWeb) System.Threading.Thread.Sleep(5);
+            Engine.Step();
+        }
     }
 
     static string Click(string name)

@@ -56,7 +56,7 @@ string ChallengeApi(string path, string body)
             if (stored == null) return "{}";
             var posted = JsonNode.Parse(body).AsObject();
             foreach (string field in new[] { "PlayerOneTime", "PlayerTwoTime", "PlayerOneAttempts", "PlayerTwoAttempts" })
-                if (posted[field] != null) stored[field] = posted[field].DeepClone();
+                if (posted[field] != null && posted[field].ToString() != "0") stored[field] = posted[field].DeepClone();   // a 0 is the other player's unplayed slot
             return stored.ToJsonString();
     }
     return "{}";

@@ -232,6 +232,8 @@ namespace UnityEngine
         public static int FrameCount { get; private set; }
 
         public static IEnumerable<GameObject> SceneObjects { get { return objects.Where(o => !o.destroyed); } }
+        /// <summary>True while a coroutine waits on a web request that has not answered yet.</summary>
+        public static bool WaitingOnWeb { get { return coroutines.Any(co => !co.done && co.routine.Current is WWW w && !w.isDone); } }
 
         /// <summary>Clears every object, prefs kept, as at a fresh start of the player.</summary>
         public static void Reset()

@@ -1,0 +1,129 @@
+// Challenge a friend (job 9) through the Challenge and Game scenes, against the UnityFB stand-in and the servers
+// stand-in, which ServersFixture starts as a child process on a free port (http_proxy set before the first WWW).
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using LitJson;
+using UnityEngine;
+using UnityFB;
+using Xunit;
+
+public sealed class ServersFixture : IDisposable
+{
+    readonly Process server;
+    public ServersFixture()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start(); int port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
+        server = Process.Start(new ProcessStartInfo("dotnet", "Servers.dll --urls http://127.0.0.1:" + port)
+            { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
+        server.BeginOutputReadLine();
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+        for (int i = 0; i < 100; i++)
+            try { new TcpClient("127.0.0.1", port).Dispose(); break; } catch (SocketException) { Thread.Sleep(100); }
+    }
+    public void Dispose() { server.Kill(true); server.WaitForExit(); }
+}
+
+[CollectionDefinition("Servers")] public class ServersCollection : ICollectionFixture<ServersFixture> { }
+
+[Collection("Servers")]
+public class ChallengeTests : GameTest
+{
+    static string Text(string name) { return Find(name).GetComponentsInChildren<TextMesh>()[2].text; }
+
+    /// <summary>Opens the Challenge scene as a new user (own prefs) and signs in; returns what the scene logged.</summary>
+    static string SignIn(string email, string password)
+    {
+        FB.Logout();
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
+        PlayerPrefs.Reload();
+        string log = "";
+        Debug.Sink = s => log += s + "\n";
+        Scenes.Start("Challenge");
+        Run("field 0 " + email, "field 1 " + password, "click FBLoginButton", "wait 10");
+        return log;
+    }
+
+    /// <summary>Runs frames until the scene is that one and has settled.</summary>
+    static void Reach(string scene)
+    {
+        for (int i = 0; i < 2000 && Application.loadedLevelName != scene; i++) Run("wait 1");
+        Run("wait 30");
+    }
+
+    static void Finish()
+    {
+        Find("Controller").GetComponent<Controller>().State.OnLevelComplete(false);
+        Run("wait 60", "click ChallengeCompleteButton");
+        Reach("Challenge");
+    }
+
+    [Fact]
+    public void ChallengeAFriendAndJoinIt()
+    {
+        SignIn("ben@example.com", "banana2");                 // Ben plays once, so he is a friend who plays
+        Assert.Contains("Wrong email or password", SignIn("ann@example.com", "pear"));
+        Assert.Contains("Wrong email or password", SignIn("ann@example.com", ""));
+        Assert.Null(Find("FriendButton1002"));
+        Run("field 1 apple1", "click FBLoginButton", "wait 10");
+        Assert.Equal("1001", PlayerPrefs.GetString("FacebookID"));
+        Assert.Null(Find("FBPlayerView"));
+        Run("click FriendButton1002");
+        Assert.Equal("Ben Doyle", Find("FBPlayerView").GetComponentsInChildren<TextMesh>()[1].text);
+        Run("click StartChallenge");
+        Reach("Game");
+        MUMChallenge made = Common.CurrentMUMChallenge;
+        Assert.True(Common.IsChallengeMode && made.Id > 0 && made.PlayerOneId == "1001" && made.PlayerTwoId == "1002");
+        Assert.Equal(made.LevelIdentifier, Common.CurrentLevel);
+        Assert.NotEqual("", Find("Controller").GetComponent<Controller>().ChallengeTimerTextMesh.text);
+        Finish();
+        Assert.Equal("They haven't played yet", Text("ChallengeButton" + made.Id));
+
+        SignIn("ben@example.com", "banana2");
+        Assert.Equal("You haven't played yet", Text("ChallengeButton" + made.Id));
+        Run("click ChallengeButton" + made.Id);
+        Reach("Game");
+        Assert.Equal(made.LevelIdentifier, Common.CurrentLevel);
+        Finish();
+        MUMChallenge both = Common.CurrentMUMChallenge;
+        Assert.True(both.PlayerOneTime > 0 && both.PlayerTwoTime > 0);
+        Assert.Equal("You: " + both.PlayerTwoTime + " | Them: " + both.PlayerOneTime, Text("ChallengeButton" + made.Id));
+    }
+
+    [Fact]
+    public void ChallengeJsonSlotsAndTimer()
+    {
+        // JSON both ways: MumAPI posts MUMChallenge's own field names, ChallengeControl reads them back.
+        var sent = new MUMChallenge { Id = 7, LevelIdentifier = 20, PlayerOneId = "1003", PlayerTwoId = "1004", PlayerOneTime = 1234, PlayerTwoAttempts = 1 };
+        string json = JsonMapper.ToJson(sent);
+        foreach (string field in new[] { "\"Id\":7", "\"LevelIdentifier\":20", "\"PlayerOneId\":\"1003\"", "\"PlayerTwoTime\":0", "\"PlayerOneAttempts\":0" })
+            Assert.Contains(field, json);
+        Scenes.Start("Challenge");
+        typeof(ChallengeControl).GetMethod("SetChallengeFromJSON", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(Find("ChallengeControl").GetComponent<ChallengeControl>(), new object[] { json });
+        MUMChallenge read = Common.CurrentMUMChallenge;
+        Assert.Equal((7, 20, "1003", "1004", 1234, 0, 0, 1), (read.Id, read.LevelIdentifier, read.PlayerOneId, read.PlayerTwoId, read.PlayerOneTime, read.PlayerTwoTime, read.PlayerOneAttempts, read.PlayerTwoAttempts));
+
+        // The timer counts hundredths from the challenge's start; the finisher's slot follows FacebookID.
+        foreach (string me in new[] { "1003", "1004" })
+        {
+            Common.CurrentMUMChallenge = new MUMChallenge { Id = 7, PlayerOneId = "1003", PlayerTwoId = "1004" };
+            PlayerPrefs.SetString("FacebookID", me);
+            Common.IsChallengeMode = true;
+            Common.SetLevelToCommonGridWithStage(3, 2);
+            Scenes.Start("Game");
+            Common.ChallengeStartedAt = DateTime.Now.AddSeconds(-12.34);
+            Run("wait 1");
+            var controller = Find("Controller").GetComponent<Controller>();
+            Assert.InRange(controller.ChallengeTimeTicks, 1234, 1300);
+            controller.State.OnLevelComplete(false);
+            MUMChallenge done = Common.CurrentMUMChallenge;
+            Assert.Equal(me == "1003" ? (controller.ChallengeTimeTicks, 0, 1, 0) : (0, controller.ChallengeTimeTicks, 0, 1),
+                         (done.PlayerOneTime, done.PlayerTwoTime, done.PlayerOneAttempts, done.PlayerTwoAttempts));
+        }
+    }
+}
