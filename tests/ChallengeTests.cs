@@ -1,7 +1,6 @@
 // Challenge a friend (job 9) through the Challenge and Game scenes, against the UnityFB stand-in and the servers
 // stand-in, which ServersFixture starts as a child process on a free port (http_proxy set before the first WWW).
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -13,12 +12,12 @@ using Xunit;
 
 public sealed class ServersFixture : IDisposable
 {
-    readonly Process server;
+    readonly System.Diagnostics.Process server;
     public ServersFixture()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start(); int port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
-        server = Process.Start(new ProcessStartInfo("dotnet", "Servers.dll --urls http://127.0.0.1:" + port)
+        server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", "Servers.dll --urls http://127.0.0.1:" + port)
             { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
         server.BeginOutputReadLine();
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
@@ -57,7 +56,7 @@ public class ChallengeTests : GameTest
 
     static void Finish()
     {
-        Find("Controller").GetComponent<Controller>().State.OnLevelComplete(false);
+        Controller.State.OnLevelComplete(false);
         Run("wait 60", "click ChallengeCompleteButton");
         Reach("Challenge");
     }
@@ -120,7 +119,7 @@ public class ChallengeTests : GameTest
             Run("wait 1");
             var controller = Find("Controller").GetComponent<Controller>();
             Assert.InRange(controller.ChallengeTimeTicks, 1234, 1300);
-            controller.State.OnLevelComplete(false);
+            Controller.State.OnLevelComplete(false);
             MUMChallenge done = Common.CurrentMUMChallenge;
             Assert.Equal(me == "1003" ? (controller.ChallengeTimeTicks, 0, 1, 0) : (0, controller.ChallengeTimeTicks, 0, 1),
                          (done.PlayerOneTime, done.PlayerTwoTime, done.PlayerOneAttempts, done.PlayerTwoAttempts));
