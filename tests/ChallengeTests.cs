@@ -1,35 +1,12 @@
 // Challenge a friend (job 9) through the Challenge and Game scenes, against the UnityFB stand-in and the servers
-// stand-in, which ServersFixture starts as a child process on a free port (http_proxy set before the first WWW).
+// stand-in that ServerFixture starts for the test run.
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using LitJson;
 using UnityEngine;
 using UnityFB;
 using Xunit;
 
-public sealed class ServersFixture : IDisposable
-{
-    readonly System.Diagnostics.Process server;
-    public ServersFixture()
-    {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start(); int port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
-        server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", "Servers.dll --urls http://127.0.0.1:" + port)
-            { WorkingDirectory = AppContext.BaseDirectory, RedirectStandardOutput = true });
-        server.BeginOutputReadLine();
-        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-        for (int i = 0; i < 100; i++)
-            try { new TcpClient("127.0.0.1", port).Dispose(); break; } catch (SocketException) { Thread.Sleep(100); }
-    }
-    public void Dispose() { server.Kill(true); server.WaitForExit(); }
-}
-
-[CollectionDefinition("Servers")] public class ServersCollection : ICollectionFixture<ServersFixture> { }
-
-[Collection("Servers")]
 public class ChallengeTests : GameTest
 {
     static string Text(string name) { return Find(name).GetComponentsInChildren<TextMesh>()[2].text; }
