@@ -303,7 +303,7 @@ public class ChallengeControl : MonoBehaviour {
 				{
 					if(mum.FBID == mc.PlayerOneId)
 					{
-						txts[0].text = mum.name+"2";
+						txts[0].text = mum.name;
 						
 						if(mc.PlayerTwoTime == 0)
 						{

@@ -7,9 +7,20 @@ using UnityEngine;
 using UnityFB;
 using Xunit;
 
-public class ChallengeTests : GameTest
+public class ChallengeTests : GameTest, IDisposable
 {
-    static string Text(string name) { return Find(name).GetComponentsInChildren<TextMesh>()[2].text; }
+    public void Dispose() { Common.IsChallengeMode = false; FB.Logout(); }   // the next test starts signed out, not in a challenge
+
+    static string Text(string name, int i = 2) { return Find(name).GetComponentsInChildren<TextMesh>()[i].text; }
+
+    /// <summary>Title, Stages (which loads the level files), then its ButtonChallenge.</summary>
+    static void ToChallenge()
+    {
+        Scenes.Start("Intro");
+        Run("click PlayButton");
+        Reach("Stages");
+        Run("click ButtonChallenge", "wait 2");
+    }
 
     /// <summary>Opens the Challenge scene as a new user (own prefs) and signs in; returns what the scene logged.</summary>
     static string SignIn(string email, string password)
@@ -19,7 +30,7 @@ public class ChallengeTests : GameTest
         PlayerPrefs.Reload();
         string log = "";
         Debug.Sink = s => log += s + "\n";
-        Scenes.Start("Challenge");
+        ToChallenge();
         Run("field 0 " + email, "field 1 " + password, "click FBLoginButton", "wait 10");
         return log;
     }
@@ -33,6 +44,8 @@ public class ChallengeTests : GameTest
 
     static void Finish()
     {
+        System.Threading.Thread.Sleep(30);                      // some playing time, so the posted time is not 0
+        Run("wait 1");
         Controller.State.OnLevelComplete(false);
         Run("wait 60", "click ChallengeCompleteButton");
         Reach("Challenge");
@@ -60,7 +73,7 @@ public class ChallengeTests : GameTest
         Assert.Equal("They haven't played yet", Text("ChallengeButton" + made.Id));
 
         SignIn("ben@example.com", "banana2");
-        Assert.Equal("You haven't played yet", Text("ChallengeButton" + made.Id));
+        Assert.Equal(("Ann Carter", "You haven't played yet"), (Text("ChallengeButton" + made.Id, 0), Text("ChallengeButton" + made.Id)));
         Run("click ChallengeButton" + made.Id);
         Reach("Game");
         Assert.Equal(made.LevelIdentifier, Common.CurrentLevel);
@@ -78,7 +91,7 @@ public class ChallengeTests : GameTest
         string json = JsonMapper.ToJson(sent);
         foreach (string field in new[] { "\"Id\":7", "\"LevelIdentifier\":20", "\"PlayerOneId\":\"1003\"", "\"PlayerTwoTime\":0", "\"PlayerOneAttempts\":0" })
             Assert.Contains(field, json);
-        Scenes.Start("Challenge");
+        ToChallenge();
         typeof(ChallengeControl).GetMethod("SetChallengeFromJSON", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .Invoke(Find("ChallengeControl").GetComponent<ChallengeControl>(), new object[] { json });
         MUMChallenge read = Common.CurrentMUMChallenge;
@@ -87,7 +100,7 @@ public class ChallengeTests : GameTest
         // The timer counts hundredths from the challenge's start; the finisher's slot follows FacebookID.
         foreach (string me in new[] { "1003", "1004" })
         {
-            Common.CurrentMUMChallenge = new MUMChallenge { Id = 7, PlayerOneId = "1003", PlayerTwoId = "1004" };
+            Common.CurrentMUMChallenge = new MUMChallenge { PlayerOneId = "1003", PlayerTwoId = "1004" };
             PlayerPrefs.SetString("FacebookID", me);
             Common.IsChallengeMode = true;
             Common.SetLevelToCommonGridWithStage(3, 2);
