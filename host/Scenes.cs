@@ -100,6 +100,7 @@ public static partial class Scenes
             var sprite = go.GetComponent<tk2dSprite>();
             if (anim != null && anim.CurrentClip != null) sb.Append(" clip=").Append(anim.CurrentClip.name);
             else if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
+            if (sprite != null && sprite.color.a < 1) sb.Append(" alpha=").Append(sprite.color.a);
             var text = go.GetComponent<TextMesh>();
             if (text != null) sb.Append(" text=\"").Append(text.text).Append('"');
             if (go.renderer != null && !go.renderer.enabled) sb.Append(" (hidden)");

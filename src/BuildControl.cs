@@ -250,7 +250,7 @@ public class BuildControl : MonoBehaviour
         }
 
         // Lifts are half a cell thick along their axis: with CubeSize 10 and Padding 1 a vertical
-        // lift is 4 x 9 and a horizontal one 9 x 4.
+        // lift is 4 x 9 and a horizontal one 9 x 4; any other value gets the full 9 x 9 back.
         if (Common.BuilderLevel[y, x].blockValue == (int)Common.GoonValues.GRID_VLIFT)
         {
             bc.blockSprite.transform.localScale = new Vector3((CubeSize / 2) - Padding, CubeSize - Padding, CubeSize - Padding);
@@ -258,6 +258,10 @@ public class BuildControl : MonoBehaviour
         else if (Common.BuilderLevel[y, x].blockValue == (int)Common.GoonValues.GRID_HLIFT)
         {
             bc.blockSprite.transform.localScale = new Vector3(CubeSize - Padding, (CubeSize / 2) - Padding, CubeSize - Padding); 
+        }
+        else
+        {
+            bc.blockSprite.transform.localScale = new Vector3(CubeSize - Padding, CubeSize - Padding, CubeSize - Padding);
         }
 
         // Hide every goon layer first, so a cell that changes family never shows two goons at
@@ -357,8 +361,8 @@ public class BuildControl : MonoBehaviour
     /// </summary>
     private GameObject GetBuildObjectForIndex(int theIndex, Vector3 thePosition)
     {
-		// This object is replaced in every branch, and on the last branch the method returns null.
-		GameObject newObject = new GameObject();
+		// Every branch sets the object; the last one leaves it null.
+		GameObject newObject = null;
         if (theIndex == (int)Common.GoonValues.GRID_EMPTY ||
             theIndex == (int)Common.GoonValues.GRID_WALL ||
             theIndex == 10 ||
@@ -502,7 +506,6 @@ public class BuildControl : MonoBehaviour
                 if (j == 0 || (i >= 2 && i <= 9) || (j == 1 && i == 0))
                 {
                     GameObject buildToolBlock = GetBuildObjectForIndex(i + j * 10, new Vector3(10 * 12 + j * 10, nStartY - i*CubeSize, nStartZ));
-                    buildToolBlock.name = "SB" + (i + j * 10).ToString();
                     BuildCube cb2 = buildToolBlock.GetComponent<BuildCube>();
                     cb2.buildControl = this;
                     cb2.BlockType = "tool";
@@ -537,6 +540,9 @@ public class BuildControl : MonoBehaviour
                         cb2.BlockNumber = i + j * 10;
                     }
 
+                    // Named after the tool value, as the select brush (row 0 of column 1) and the
+                    // vertical lift (row 10 of column 0) both sit at i + j * 10 = 10.
+                    buildToolBlock.name = "SB" + cb2.BlockNumber.ToString();
                     BuildToolBlocks.Add(buildToolBlock);
                 }
             }

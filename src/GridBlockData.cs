@@ -30,10 +30,10 @@
     }
 
     /// <summary>
-    /// This does not override object.ToString because it has no override keyword. It is only called
-    /// when the static type is GridBlockData.
+    /// The form the constructor parses; an override, so joining cells into a string (as the editor's
+    /// save does) writes it too.
     /// </summary>
-    public string ToString() {
+    public override string ToString() {
 
       string tmpStr = string.Empty;
 
