@@ -772,18 +772,22 @@ public class BuildControl : MonoBehaviour
 				string line = sr.ReadLine();
 
 				string[] lineBits = line.Split(',');
+				// Read into a new grid that replaces Common.BuilderLevel only when every cell has
+				// been read, so a short or bad file leaves the level as it was.
+				GridBlockData[,] read = new GridBlockData[nGridY, nGridX];
 				int counter = 0;
 				for (int j = 0; j < nGridY; j++)
 				{
 					for (int i = 0; i < nGridX; i++)
 					{
-						Common.BuilderLevel[j, i] = new GridBlockData(lineBits[i + counter]);
-						Debug.Log("Level block read: " + Common.BuilderLevel[j, i].blockValue);
+						read[j, i] = new GridBlockData(lineBits[i + counter]);
+						Debug.Log("Level block read: " + read[j, i].blockValue);
 					}
 					// The row offset steps by 10, which equals nGridX, so cell (i, j) reads entry
 					// j * 10 + i.
 					counter = counter + 10;
 				}
+				Common.BuilderLevel = read;
 
 			}
 		}
@@ -796,7 +800,7 @@ public class BuildControl : MonoBehaviour
 
 		Debug.Log("Level Loaded...");
 		
-		// Runs even when reading fails, so the editor reloads with whatever data was already in
+		// Runs even when reading fails, so the editor reloads with the data already in
 		// Common.BuilderLevel.
 		Common.LoadLevelEditor();
 	}

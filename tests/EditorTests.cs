@@ -102,7 +102,7 @@ public class EditorTests : GameTest
     public void OpenReportsMissingOrBadFilesAndKeepsTheGrid()
     {
         string bad = Temp();
-        File.WriteAllText(bad, "wall,goon");
+        File.WriteAllText(bad, "5,5,wall");
         BuildControl editor = Editor();
         Run("click SB1", "click BB1-0", "click SB2", "click BB0-1");
         Assert.Equal("0,1,0,0,0,0,0,0,0,0,2,0,", editor.CreateSaveArray().Substring(0, 24));
@@ -116,7 +116,7 @@ public class EditorTests : GameTest
             Debug.Sink = s => log += s + "\n";
             Run("gui OPEN", "field 0 " + file, "gui Select", "wait 2");
             Assert.Contains("The file could not be read:", log);
-            Assert.Equal(1, Common.BuilderLevel[0, 1].blockValue);
+            Assert.Equal(new[] { 0, 1 }, new[] { Common.BuilderLevel[0, 0].blockValue, Common.BuilderLevel[0, 1].blockValue });
             Assert.Equal(2, Find("BuildControl").GetComponent<BuildControl>().CreateSaveArray()[20] - '0');
         }
         File.Delete(bad);
