@@ -9,9 +9,8 @@ public class EditorTests : GameTest
 {
     static BuildControl Editor()
     {
-        Common.ClearEditorLevel();
-        Scenes.Start("LevelEditor");
-        Run("wait 1");
+        Scenes.Start("Intro");
+        Run("click CreateButton", "wait 2");
         return Find("BuildControl").GetComponent<BuildControl>();
     }
 
@@ -22,9 +21,14 @@ public class EditorTests : GameTest
     {
         string file = Temp();
         BuildControl editor = Editor();
-        Run("click SB1", "click BB0-11", "click SB50", "click BB1-11", "click SB32", "click BB2-10",
+        Run("click SB1", "click BB2-11", "click SB50", "click BB0-11", "click SB32", "click BB2-10",
             "click SB99", "click BB2-10", "gui Add Step", "field 1 2.5", "gui Add Step", "field 2 33");
         string saved = editor.CreateSaveArray();
+        Run("gui PLAY", "wait 120");
+        Assert.Same(Common.BuilderLevel[10, 2].colourChangeProperties, Find("MG2-10").GetComponent<Goon>().colourChangeProperties);
+        Assert.NotNull(Find("GB2-11"));
+        Run("click EditorButton", "wait 120");
+        Assert.Equal(saved, Find("BuildControl").GetComponent<BuildControl>().CreateSaveArray());
         Run("gui SAVE AS...", "field 0 " + file, "gui Select");
         Assert.Equal(saved, File.ReadAllText(file));
         Assert.StartsWith("0,0,32$32&2.5$33&1,0,", saved.Substring(200));
