@@ -1,21 +1,19 @@
 // The Fruity bonus: a spin pays what Common.FruitWinValues says for its result, then the scene goes back to Stages.
+using System;
 using UnityEngine;
 using Xunit;
 
 public class FruityTests : GameTest
 {
-    static FruityControl Open(bool daily)
-    {
-        Common.IsDailyBonus = daily;
-        Scenes.Start("Fruity");
-        Run("wait 2");
-        return Find("FruityControl").GetComponent<FruityControl>();
-    }
+    static FruityControl Control() { return Find("FruityControl").GetComponent<FruityControl>(); }
 
     [Fact]
-    public void SpinPaysItsFruitWinValueAndReturnsToStages()
+    public void DailyBonusSpinPaysItsFruitWinValueAndReturnsToStages()
     {
-        FruityControl fc = Open(true);
+        PlayerPrefs.SetString("LastBonusDate", DateTime.Now.AddDays(-2).ToString("MM/dd/yyyy"));
+        Scenes.Start("Intro");
+        Run("click PlayButton", "wait 65");
+        FruityControl fc = Control();
         Assert.True(fc.DailyBonusImage.activeSelf);
         int dollars = Common.Dollars, tokens = PlayerPrefs.GetInt("SkipLevelTokens");
         Run("click SpinFruityButton", "wait 230");
@@ -31,7 +29,9 @@ public class FruityTests : GameTest
     [Fact]
     public void ReelsStopInTurnATokenShowsItsIconAndOtherClicksDoNothing()
     {
-        FruityControl fc = Open(false);
+        Common.IsDailyBonus = false;
+        Scenes.Start("Fruity");
+        FruityControl fc = Control();
         Assert.False(fc.DailyBonusImage.activeSelf);
         int dollars = Common.Dollars;
         Run("click SpinFruityButtonDown");
