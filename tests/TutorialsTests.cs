@@ -5,14 +5,15 @@ using Xunit;
 
 public class TutorialsTests : GameTest, IDisposable
 {
-    public TutorialsTests()
+    /// <summary>Opens a tutorial straight away, with levels (as Stages loads them) marked by their index in their first cell.</summary>
+    static void Open(string scene)
     {
-        // Levels as the Stages screen loads them, each marked by its index in its first cell.
         Common.levelData = new GridBlockData[78, 12, 10];
         for (int l = 0; l < 78; l++)
             for (int y = 0; y < 12; y++)
                 for (int x = 0; x < 10; x++) Common.levelData[l, y, x] = new GridBlockData(x + y == 0 ? 100 + l : 0);
         Common.ClearEditorLevel();
+        Scenes.Start(scene);
     }
 
     public void Dispose() { Common.levelData = null; }
@@ -26,21 +27,25 @@ public class TutorialsTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void PageTurnAndSkipIntoLevel()
+    public void NewPlayerTurnsAPageAndSkipsIntoLevelOne()
     {
-        Scenes.Start("Tutorials");
+        Scenes.Start("Intro");
+        Run("click PlayButton", "wait 150", "click S1_L0", "wait 250");
+        Assert.Equal("Tutorials", Application.loadedLevelName);
         Run("wait 150", "click SkipText");
         Assert.Null(Find("BlueGoon"));
         Assert.NotNull(Find("BlueGoon2"));
         Assert.NotNull(Find("Help3Text"));
-        Run("scene TutorialsAntiGrav", "click SkipAGTText", "wait 40");
-        AssertLevel(4, 18);
+        Run("click SkipCompletelyText", "wait 250");
+        Assert.Equal("Game", Application.loadedLevelName);
+        Assert.Equal(1, Common.CurrentStage);
+        Assert.Equal(0, Common.CurrentLevel);
     }
 
     [Fact]
     public void PagesTurnAfterTheirDelayAndPageFiveStartsStageOne()
     {
-        Scenes.Start("Tutorials");
+        Open("Tutorials");
         var tutorial = Find("TutorialsController").GetComponent<TutorialsController>();
         Run("wait 140");
         Assert.Null(Find("SkipText"));
@@ -61,7 +66,7 @@ public class TutorialsTests : GameTest, IDisposable
         Assert.Null(Find("Screen3"));
         Assert.Null(Find("HeaderText"));
         Assert.NotNull(Find("Screen4"));
-        Run("wait 150", "click SkipText", "wait 40");
+        Run("wait 150", "click SkipText");
         AssertLevel(1, 0);
     }
 
@@ -70,7 +75,7 @@ public class TutorialsTests : GameTest, IDisposable
     {
         foreach (var (scene, goon) in new[] { ("Tutorials", "BlueGoon"), ("TutorialsAntiGrav", "Goon1"), ("TutorialsBomb", "Goon1") })
         {
-            Scenes.Start(scene);
+            Open(scene);
             Vector3 start = Find(goon).transform.position;
             Run("wait 160");
             Assert.NotNull(Find("Merge1_1"));
@@ -82,7 +87,7 @@ public class TutorialsTests : GameTest, IDisposable
             Assert.Equal(start, Find(goon).transform.position);
         }
         // The colour-change timer's clip ends every 2 s: the goons swap and the clip plays again.
-        Scenes.Start("TutorialsColourChange");
+        Open("TutorialsColourChange");
         Run("wait 125");
         Assert.Null(Find("Goon1"));
         Assert.NotNull(Find("Goon2"));
@@ -94,10 +99,10 @@ public class TutorialsTests : GameTest, IDisposable
     [Fact]
     public void EachSkipStartsLevelZeroOfItsStage()
     {
-        foreach (var (scene, button, stage) in new[] { ("Tutorials", "SkipCompletelyText", 1), ("TutorialsBomb", "SkipBombText", 5), ("TutorialsColourChange", "SkipColourChangeText", 6) })
+        foreach (var (scene, button, stage) in new[] { ("Tutorials", "SkipCompletelyText", 1), ("TutorialsAntiGrav", "SkipAGTText", 4), ("TutorialsBomb", "SkipBombText", 5), ("TutorialsColourChange", "SkipColourChangeText", 6) })
         {
-            Scenes.Start(scene);
-            Run("click " + button, "wait 40");
+            Open(scene);
+            Run("click " + button);
             AssertLevel(stage, (stage - 1) * 6);
         }
     }
