@@ -24,9 +24,10 @@ static class ServerFixture
         while (!Directory.Exists(Path.Combine(root, "stubs", "Servers"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
         string dll = Directory.GetFiles(Path.Combine(root, "stubs", "Servers", "bin"), "Servers.dll", SearchOption.AllDirectories)
                               .OrderByDescending(File.GetLastWriteTimeUtc).First();
-        server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls http://127.0.0.1:{port}") { RedirectStandardOutput = true, RedirectStandardError = true });
-        server.BeginOutputReadLine(); server.BeginErrorReadLine();
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(true); } catch { } };
+        // The shell stops the server when its standard input closes, that is when this test run ends, however it ends.
+        var start = new ProcessStartInfo("sh", new[] { "-c", "dotnet \"$0\" --urls \"$1\" >/dev/null 2>&1 & read _; kill $!", dll, "http://127.0.0.1:" + port })
+                    { RedirectStandardInput = true };
+        server = Process.Start(start);
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
         for (int i = 0; i < 100; i++)
         {
