@@ -62,7 +62,11 @@ public static partial class Scenes
     /// <summary>Runs frames; waits on pending web requests in real time so their answers arrive.</summary>
     public static void Wait(int frames)
     {
-        for (int i = 0; i < frames; i++) Engine.Step();
+        for (int i = 0; i < frames; i++)
+        {
+            while (Engine.WaitingOnWeb) System.Threading.Thread.Sleep(5);
+            Engine.Step();
+        }
     }
 
     static string Click(string name)
@@ -103,6 +107,7 @@ public static partial class Scenes
             var sprite = go.GetComponent<tk2dSprite>();
             if (anim != null && anim.CurrentClip != null) sb.Append(" clip=").Append(anim.CurrentClip.name);
             else if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
+            if (sprite != null && sprite.color.a < 1) sb.Append(" alpha=").Append(sprite.color.a);
             var text = go.GetComponent<TextMesh>();
             if (text != null) sb.Append(" text=\"").Append(text.text).Append('"');
             if (go.renderer != null && !go.renderer.enabled) sb.Append(" (hidden)");
