@@ -7,8 +7,6 @@ using UnityEngine;
 
 public class FileBrowser : MonoBehaviour
 {
-    /// <summary>The folder shown; the working directory when empty.</summary>
-    public string folder = "";
     string title, fileName = "";
     Action<string> callback;
 
@@ -22,7 +20,7 @@ public class FileBrowser : MonoBehaviour
     void OnGUI()
     {
         if (callback == null) return;
-        string dir = string.IsNullOrEmpty(folder) ? Directory.GetCurrentDirectory() : folder;
+        string dir = Directory.GetCurrentDirectory();
         GUI.Label(new Rect(10, 10, 300, 20), title + " " + dir);
         float y = 35;
         string[] files = Directory.GetFiles(dir);

@@ -121,4 +121,4 @@ namespace Holoville.HOTween.Core
 }
 
 // Callers only import this namespace; it holds nothing they use.
-namespace Holoville.HOTween.Plugins { public class PlugVector3 { } }
+namespace Holoville.HOTween.Plugins { class PlugVector3 { } }

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class InvBaseItem
 {
-    public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket }
+    public enum Slot { None, Weapon, Shield }
     public int id;
     public string name;
     public Slot slot;
@@ -18,11 +18,10 @@ public class InvBaseItem
 public class InvGameItem
 {
     public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary }
-    public readonly int id;
     public InvBaseItem baseItem;
     public Quality quality = Quality.Sturdy;
     public int itemLevel = 1;
-    public InvGameItem(int id, InvBaseItem baseItem) { this.id = id; this.baseItem = baseItem; }
+    public InvGameItem(int id, InvBaseItem baseItem) { this.baseItem = baseItem; }
 }
 
 /// <summary>A list of base items; every database awake in the scene is in <see cref="list"/>.</summary>
@@ -98,15 +97,12 @@ public abstract class UIItemSlot : MonoBehaviour
 
 public class UISprite : MonoBehaviour
 {
-    public enum Type { Simple, Sliced, Tiled }
+    public enum Type { Simple, Tiled }
     public string spriteName = "";
     public virtual Type type { get { return Type.Simple; } }
 }
 
-public class UISlicedSprite : UISprite
-{
-    public override Type type { get { return Type.Sliced; } }
-}
+public class UISlicedSprite : UISprite { }
 
 public static class NGUITools
 {

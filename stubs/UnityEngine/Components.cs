@@ -1,16 +1,13 @@
 // Stand-in for Unity's engine (UnityEngine): the built-in components and assets the game uses
 // (camera, renderers, meshes, materials, textures, text, audio, particles, colliders). Nothing is drawn.
-using System;
 
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 240;
         /// <summary>The viewport rect, 0-1 of the screen.</summary>
         public Rect rect = new Rect(0, 0, 1, 1);
-        public Color backgroundColor = Color.black;
 
         public static Camera main
         {
@@ -53,7 +50,6 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static float volume = 1;
-        public static bool pause;
     }
 
     public class Shader : Object
@@ -65,12 +61,10 @@ namespace UnityEngine
     {
         public int width, height;
         public FilterMode filterMode;
-        public TextureWrapMode wrapMode;
     }
 
-    public enum TextureFormat { ARGB32, RGBA32, RGB24, Alpha8 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureFormat { ARGB32 }
+    public enum FilterMode { Point }
 
     /// <summary>A texture whose pixels are held for real.</summary>
     public class Texture2D : Texture
@@ -84,20 +78,15 @@ namespace UnityEngine
         public void Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
         public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-        public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
         public void Apply() { }
     }
 
     public class Material : Object
     {
-        public Shader shader;
         public Texture mainTexture;
-        public Color color = Color.white;
         public int renderQueue;
-        public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1, 1);
-        public Material(Shader shader) { this.shader = shader; name = shader?.name; }
-        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; }
+        public Material(Shader shader) { name = shader?.name; }
+        public Material(Material source) { mainTexture = source.mainTexture; name = source.name; }
     }
 
     public class Renderer : Component
@@ -115,7 +104,6 @@ namespace UnityEngine
             }
             set { sharedMaterial = value; ownMaterial = true; }
         }
-        public Material[] materials { get { return new[] { material }; } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -125,35 +113,25 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
-        public Color[] colors = new Color[0];
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
-        public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
     }
 
     public class MeshFilter : Component
     {
         public Mesh mesh;
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class TextAsset : Object
     {
         public string text { get; private set; }
         public TextAsset(string text) { this.text = text; }
-        public override string ToString() { return text; }
     }
 
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
     }
 
-    public class GUIText : Behaviour
-    {
-        public string text = "";
-    }
+    public class GUIText : Behaviour { }
 
     public class AudioClip : Object { public float length; }
 
@@ -161,30 +139,17 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake;
-        public float volume = 1, pitch = 1;
+        public bool loop;
         float startedAt = -1;
         public bool isPlaying { get { return startedAt >= 0 && (loop || clip == null || Time.time - startedAt < clip.length); } }
         public void Play() { startedAt = Time.time; }
         public void Stop() { startedAt = -1; }
-        public void Pause() { startedAt = -1; }
     }
 
     public class ParticleSystem : Component
     {
         public Color startColor = Color.white;
-        public bool isPlaying = true;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
-    public class Collider : Component
-    {
-        public bool enabled = true;
-    }
-
-    public class BoxCollider : Collider
-    {
-        public Vector3 center, size = Vector3.one;
-    }
+    public class BoxCollider : Component { }
 }

@@ -24,12 +24,10 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return Alive(o); }
         public override bool Equals(object o) { return o is Object other ? this == other : o == null && !Alive(this); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
         public static void Destroy(Object obj) { if (Alive(obj)) Engine.pendingDestroy.Add(obj); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
@@ -70,7 +68,6 @@ namespace UnityEngine
             activeSelf = value;
             if (value) Engine.AwakeHierarchy(this);
         }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
@@ -86,7 +83,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
         public T[] GetComponents<T>() where T : class { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>() where T : class { return GetComponentsInChildren<T>().FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() where T : class { return GetComponentsInChildren<T>(false); }
@@ -106,19 +102,12 @@ namespace UnityEngine
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public GameObject gameObject { get { return this; } }
 
         public static GameObject Find(string name)
         {
             return Engine.objects.FirstOrDefault(o => !o.destroyed && o.name == name && o.activeInHierarchy);
         }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.objects.Where(o => !o.destroyed && o.tag == tag && o.activeInHierarchy).ToArray();
-        }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
             foreach (Component c in components.ToList())
@@ -132,20 +121,11 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public Renderer renderer { get { return gameObject.renderer; } }
-        public AudioSource audio { get { return gameObject.audio; } }
         public Camera camera { get { return gameObject.camera; } }
-        public Collider collider { get { return gameObject.collider; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -170,8 +150,6 @@ namespace UnityEngine
             Engine.StepCoroutine(co);
             return co;
         }
-        public void StopAllCoroutines() { foreach (var co in Engine.coroutines.Where(c => c.owner == this)) co.done = true; }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -189,7 +167,6 @@ namespace UnityEngine
         }
         public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-        public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
         public Transform parent
         {
             get { return _parent; }
@@ -204,13 +181,9 @@ namespace UnityEngine
             }
         }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public Transform FindChild(string name) { return Find(name); }
         public Transform Find(string name) { return children.FirstOrDefault(c => !c.destroyed && c.name == name); }
-        public void Rotate(float x, float y, float z) { localEulerAngles += new Vector3(x, y, z); }
         public void Rotate(Vector3 euler) { localEulerAngles += euler; }
-        public void Translate(Vector3 delta) { position += delta; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
@@ -232,7 +205,6 @@ namespace UnityEngine
         public static string LoadedLevelName { get; private set; } = "";
         internal static string pendingLevel;
         public static bool Building { get; private set; }
-        public static int FrameCount { get; private set; }
 
         public static IEnumerable<GameObject> SceneObjects { get { return objects.Where(o => !o.destroyed); } }
         /// <summary>True while a coroutine waits on a web request that has not answered yet.</summary>
@@ -243,7 +215,7 @@ namespace UnityEngine
         {
             foreach (var o in objects.ToList()) DestroyNow(o);
             objects.Clear(); pendingDestroy.Clear(); coroutines.Clear(); deferredAwake.Clear();
-            pendingLevel = null; LoadedLevelName = ""; Time.time = 0; FrameCount = 0; fixedAccumulator = 0;
+            pendingLevel = null; LoadedLevelName = ""; Time.time = 0; fixedAccumulator = 0;
             GUI.Reset(); Input.Clear();
             OnReset?.Invoke();
         }
@@ -264,7 +236,6 @@ namespace UnityEngine
         /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, LateUpdate, OnGUI, then destroys and level loads.</summary>
         public static void Step()
         {
-            FrameCount++;
             Time.deltaTime = 1f / 60f;
             Time.time += Time.deltaTime;
             foreach (var c in Live()) if (!c.started && c.awoken) { c.started = true; Send(c, "Start", null); }

@@ -11,8 +11,6 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, LeftArrow, RightArrow, UpArrow, DownArrow, Space, Escape, Return }
-
     /// <summary>Input as the host sets it: keys by name and the first mouse button; one-frame flags clear after each frame.</summary>
     public static class Input
     {
@@ -21,10 +19,8 @@ namespace UnityEngine
         public static bool mouseHeld, mouseDown, mouseUp;
         public static bool GetKeyDown(string name) { return keysDown.Contains(name); }
         public static bool GetKeyUp(string name) { return keysUp.Contains(name); }
-        public static bool GetKey(string name) { return keysHeld.Contains(name); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         internal static void EndFrame() { keysDown.Clear(); keysUp.Clear(); mouseDown = mouseUp = false; }
         internal static void Clear() { EndFrame(); keysHeld.Clear(); mouseHeld = false; }
     }
@@ -34,18 +30,13 @@ namespace UnityEngine
         public static int width = 320, height = 480;
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer, WindowsEditor, OSXEditor }
-
     public static class Application
     {
         public static int targetFrameRate = 60;
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static string temporaryCachePath { get { string p = Path.Combine(Path.GetTempPath(), "game-cache"); Directory.CreateDirectory(p); return p; } }
-        public static string persistentDataPath { get { return temporaryCachePath; } }
         public static string loadedLevelName { get { return Engine.LoadedLevelName; } }
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-        public static void Quit() { }
     }
 
     public static class Debug
@@ -74,7 +65,7 @@ namespace UnityEngine
                         string[] p = line.Split('\t');
                         if (p.Length < 3) continue;
                         string value = Uri.UnescapeDataString(p[2]);
-                        prefs[Uri.UnescapeDataString(p[0])] = p[1] == "i" ? int.Parse(value) : p[1] == "f" ? float.Parse(value, System.Globalization.CultureInfo.InvariantCulture) : (object)value;
+                        prefs[Uri.UnescapeDataString(p[0])] = p[1] == "i" ? int.Parse(value) : (object)value;
                     }
                 return prefs;
             }
@@ -85,51 +76,34 @@ namespace UnityEngine
         public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0); }
-        public static float GetFloat(string key, float defaultValue) { return Prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { Prefs[key] = value; }
-        public static void SetFloat(string key, float value) { Prefs[key] = value; }
         public static void SetString(string key, string value) { Prefs[key] = value ?? ""; }
-        public static void DeleteKey(string key) { Prefs.Remove(key); }
         public static void DeleteAll() { Prefs.Clear(); }
         public static void Save()
         {
             var sb = new StringBuilder();
             foreach (var p in Prefs)
             {
-                string type = p.Value is int ? "i" : p.Value is float ? "f" : "s";
-                string value = p.Value is float f ? f.ToString(System.Globalization.CultureInfo.InvariantCulture) : p.Value.ToString();
-                sb.Append(Uri.EscapeDataString(p.Key)).Append('\t').Append(type).Append('\t').Append(Uri.EscapeDataString(value)).Append('\n');
+                sb.Append(Uri.EscapeDataString(p.Key)).Append('\t').Append(p.Value is int ? "i" : "s").Append('\t').Append(Uri.EscapeDataString(p.Value.ToString())).Append('\n');
             }
             File.WriteAllText(FilePath, sb.ToString());
         }
     }
 
-    /// <summary>Resources.Load: a prefab or asset the host registered (by path or path prefix), else Resources/&lt;path&gt;.txt beside the assemblies.</summary>
+    /// <summary>Resources.Load: a prefab or asset the host registered, else Resources/&lt;path&gt;.txt beside the assemblies.</summary>
     public static class Resources
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-        static readonly List<KeyValuePair<string, Func<string, Object>>> prefixes = new List<KeyValuePair<string, Func<string, Object>>>();
         public static void Register(string path, Object asset) { assets[path] = asset; }
-        /// <summary>Registers a maker for every path under a prefix; each path's asset is made once.</summary>
-        public static void RegisterPrefix(string prefix, Func<string, Object> maker) { prefixes.Add(new KeyValuePair<string, Func<string, Object>>(prefix, maker)); }
         public static Object Load(string path)
         {
             if (assets.TryGetValue(path, out Object found)) return found;
-            foreach (var p in prefixes)
-                if (path.StartsWith(p.Key, StringComparison.Ordinal))
-                {
-                    Object made = p.Value(path);
-                    if (made != null) { assets[path] = made; return made; }
-                }
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
             if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
             return null;
         }
-        public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
     /// <summary>A real HTTP request through HttpClient (which honours http_proxy), done on a background task.</summary>
@@ -137,18 +111,14 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         readonly Task task;
-        public string url { get; private set; }
         public string text { get; private set; } = "";
         public string error { get; private set; }
-        public byte[] bytes { get; private set; } = new byte[0];
         public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
         public bool isDone { get { return task.IsCompleted; } }
 
         public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Hashtable headers)
         {
-            this.url = url;
             var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
             if (postData != null)
             {
@@ -171,8 +141,7 @@ namespace UnityEngine
             {
                 using (var response = await client.SendAsync(request))
                 {
-                    bytes = await response.Content.ReadAsByteArrayAsync();
-                    text = Encoding.UTF8.GetString(bytes);
+                    text = Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync());
                     foreach (var h in response.Headers.Concat(response.Content.Headers))
                         responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
                     responseHeaders["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -182,15 +151,12 @@ namespace UnityEngine
             catch (Exception e) { error = e.Message; }
         }
 
-        /// <summary>Blocks until the request is done; for callers outside the frame loop.</summary>
-        public void Wait() { task.Wait(); }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
     }
 
     public class NetworkPlayer
     {
         public string externalIP { get { return "127.0.0.1"; } }
-        public string ipAddress { get { return "127.0.0.1"; } }
     }
 
     public static class Network
@@ -202,7 +168,6 @@ namespace UnityEngine
     public class GuiControl
     {
         public string Kind, Label;
-        public Rect Position;
         public override string ToString() { return Kind + " \"" + Label + "\""; }
     }
 
@@ -216,30 +181,27 @@ namespace UnityEngine
         /// <summary>Text to put into the Nth text field (0-based) in the next pass.</summary>
         public static readonly Dictionary<int, string> PendingFields = new Dictionary<int, string>();
         static int fieldIndex;
-        public static Color color = Color.white;
-        public static bool enabled = true;
 
         internal static void Reset() { LastPass.Clear(); current.Clear(); PendingButton = null; PendingFields.Clear(); }
         internal static void BeginPass() { current = new List<GuiControl>(); fieldIndex = 0; }
         internal static void EndPass() { LastPass = current; }
-        internal static void Record(string kind, string label, Rect r) { current.Add(new GuiControl { Kind = kind, Label = label, Position = r }); }
+        internal static void Record(string kind, string label) { current.Add(new GuiControl { Kind = kind, Label = label }); }
 
         public static bool Button(Rect position, string text)
         {
-            Record("button", text, position);
+            Record("button", text);
             if (PendingButton != text) return false;
             PendingButton = null;
             return true;
         }
-        public static void Label(Rect position, string text) { Record("label", text, position); }
-        public static void Box(Rect position, string text) { Record("box", text, position); }
+        public static void Label(Rect position, string text) { Record("label", text); }
         public static string TextField(Rect position, string text) { return TextField(position, text, int.MaxValue); }
-        public static string TextField(Rect position, string text, int maxLength) { return Field("field", position, text, maxLength, text); }
+        public static string TextField(Rect position, string text, int maxLength) { return Field("field", text, maxLength, text); }
         public static string PasswordField(Rect position, string password, char maskChar)
         {
-            return Field("password", position, password, int.MaxValue, new string(maskChar, (password ?? "").Length));
+            return Field("password", password, int.MaxValue, new string(maskChar, (password ?? "").Length));
         }
-        internal static string Field(string kind, Rect position, string text, int maxLength, string shown)
+        internal static string Field(string kind, string text, int maxLength, string shown)
         {
             int index = fieldIndex++;
             if (PendingFields.TryGetValue(index, out string typed))
@@ -248,29 +210,20 @@ namespace UnityEngine
                 text = typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
                 shown = kind == "password" ? new string('*', text.Length) : text;
             }
-            Record(kind + " " + index, shown ?? "", position);
+            Record(kind + " " + index, shown ?? "");
             return text ?? "";
         }
     }
 
-    public class GUILayoutOption { }
-
     public static class GUILayout
     {
-        public static void BeginHorizontal(params GUILayoutOption[] options) { }
+        public static void BeginHorizontal() { }
         public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
-        public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text, new Rect()); }
-        public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Button(new Rect(), text); }
-        public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Field("field", new Rect(), text, int.MaxValue, text); }
-        public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-        public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
+        public static void Label(string text) { GUI.Record("label", text); }
+        public static bool Button(string text) { return GUI.Button(new Rect(), text); }
     }
 
-    [AttributeUsage(AttributeTargets.All)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.All)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.All)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.All)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
+    public class ExecuteInEditMode : Attribute { }
+    public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 }

@@ -7,8 +7,8 @@ using UnityEngine;
 
 public class iTween
 {
-    /// <summary>The full-screen fade: its texture and how opaque it is (0 clear, 1 covered).</summary>
-    public class CameraFade : MonoBehaviour { public Texture2D texture; public float amount; }
+    /// <summary>The full-screen fade: how opaque it is (0 clear, 1 covered).</summary>
+    public class CameraFade : MonoBehaviour { public float amount; }
     static CameraFade fade;
 
     public static Hashtable Hash(params object[] args)
@@ -28,7 +28,6 @@ public class iTween
     public static GameObject CameraFadeAdd(Texture2D texture)
     {
         if (!fade) fade = new GameObject("iTween Camera Fade").AddComponent<CameraFade>();
-        fade.texture = texture;
         return fade.gameObject;
     }
 
