@@ -42,8 +42,8 @@ public static partial class Scenes
             case "scene": Application.LoadLevel(arg); Engine.Step(); Engine.Step(); return "";
             case "click": return Click(arg);
             case "key":
-                Input.keysDown.Add(arg); Input.keysHeld.Add(arg); Engine.Step();
-                Input.keysHeld.Remove(arg); Input.keysUp.Add(arg); Engine.Step();
+                Input.keysDown.Add(arg); Engine.Step();
+                Input.keysUp.Add(arg); Engine.Step();
                 return "";
             case "drag": return Drag(arg);
             case "gui": GUI.PendingButton = arg; Engine.Step(); return "";
@@ -84,14 +84,14 @@ public static partial class Scenes
         float[] x = arg.Split(' ').Select(float.Parse).ToArray();
         const int steps = 6;
         Input.mousePosition = new Vector3(x[0], Screen.height / 2f, 0);
-        Input.mouseDown = Input.mouseHeld = true;
+        Input.mouseDown = true;
         Engine.Step();
         for (int i = 1; i <= steps; i++)
         {
             Input.mousePosition = new Vector3(x[0] + (x[1] - x[0]) * i / steps, Screen.height / 2f, 0);
             Engine.Step();
         }
-        Input.mouseHeld = false; Input.mouseUp = true;
+        Input.mouseUp = true;
         Engine.Step();
         return "";
     }

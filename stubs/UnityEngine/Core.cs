@@ -216,7 +216,7 @@ namespace UnityEngine
             foreach (var o in objects.ToList()) DestroyNow(o);
             objects.Clear(); pendingDestroy.Clear(); coroutines.Clear(); deferredAwake.Clear();
             pendingLevel = null; LoadedLevelName = ""; Time.time = 0; fixedAccumulator = 0;
-            GUI.Reset(); Input.Clear();
+            GUI.Reset(); Input.EndFrame();
             OnReset?.Invoke();
         }
 

@@ -14,15 +14,14 @@ namespace UnityEngine
     /// <summary>Input as the host sets it: keys by name and the first mouse button; one-frame flags clear after each frame.</summary>
     public static class Input
     {
-        public static readonly HashSet<string> keysHeld = new HashSet<string>(), keysDown = new HashSet<string>(), keysUp = new HashSet<string>();
+        public static readonly HashSet<string> keysDown = new HashSet<string>(), keysUp = new HashSet<string>();
         public static Vector3 mousePosition;
-        public static bool mouseHeld, mouseDown, mouseUp;
+        public static bool mouseDown, mouseUp;
         public static bool GetKeyDown(string name) { return keysDown.Contains(name); }
         public static bool GetKeyUp(string name) { return keysUp.Contains(name); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
         internal static void EndFrame() { keysDown.Clear(); keysUp.Clear(); mouseDown = mouseUp = false; }
-        internal static void Clear() { EndFrame(); keysHeld.Clear(); mouseHeld = false; }
     }
 
     public static class Screen
