@@ -79,14 +79,6 @@ public static partial class Scenes
         for (int i = 1; i < 15; i++) Resources.Register("Backgrounds/Stage" + i + "BGSheet", new Texture2D(4, 4) { name = "Stage" + i + "BGSheet" });
     }
 
-    /// <summary>Gives an asset a renderer and an animated sprite playing from its own library of these clips.</summary>
-    static GameObject Clips(GameObject go, params tk2dSpriteAnimationClip[] clips)
-    {
-        go.With<MeshRenderer>();
-        go.With<tk2dAnimatedSprite>().Library = go.With<tk2dSpriteAnimation>(l => l.clips = clips);
-        return go;
-    }
-
     /// <summary>An in-game window, parked above the screen (y 300) until InGameState slides it to y 80.</summary>
     static GameObject Window(string name) { return Sprite(name, name, 64, 300, -20); }
 

@@ -32,19 +32,11 @@ public static partial class Scenes
     static void PrefabsIntro()
     {
         Prefab("Intro/IntroSprites", typeof(MeshRenderer), typeof(tk2dSprite));
-        Animated("Intro/IntroPlayButton", new tk2dSpriteAnimationClip("PlayButton", 8, 8, true));
-        Animated("Intro/IntroPlayFlash", new tk2dSpriteAnimationClip("Flash", 6, 12, false));
+        Clips(Prefab("Intro/IntroPlayButton"), new tk2dSpriteAnimationClip("PlayButton", 8, 8, true));
+        Clips(Prefab("Intro/IntroPlayFlash"), new tk2dSpriteAnimationClip("Flash", 6, 12, false));
         Resources.Register("Loading/Loading", new Texture2D(64, 64) { name = "Loading" });
         foreach (string id in new[] { "Music/MainMusicGO", "SFX/ButtonClickGO", "SFX/BuzzGO", "SFX/CoinGO", "SFX/LevelCompleteGO", "SFX/PlingGO", "SFX/SlotMachineGo",
             "SFX/SlotMachineThudGo", "SFX/SpinTokenWonGO", "SFX/Win1GO", "SFX/Win2GO", "SFX/Win3GO", "SFX/Win4GO", "SFX/Zap1GO", "SFX/Zap2GO" })
             Prefab("Sounds/" + id, typeof(AudioSource)).audio.clip = new AudioClip { name = id, length = id.StartsWith("Music") ? 120 : 0.5f };
-    }
-
-    /// <summary>A prefab with a renderer and an animated sprite playing from its own library of these clips.</summary>
-    static GameObject Animated(string path, params tk2dSpriteAnimationClip[] clips)
-    {
-        GameObject go = Prefab(path, typeof(MeshRenderer), typeof(tk2dAnimatedSprite));
-        go.GetComponent<tk2dAnimatedSprite>().Library = go.With<tk2dSpriteAnimation>(l => l.clips = clips);
-        return go;
     }
 }

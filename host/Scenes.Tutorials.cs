@@ -61,10 +61,8 @@ public static partial class Scenes
         {
             t.Goon1 = Sprite("Goon1", "redgoon", 0, -40, -10); t.Goon2 = OffAtStart(Sprite("Goon2", "bluegoon", 0, -40, -10));
         });
-        GameObject timer = Obj("ColourChangeTimer", 0, -40, -11);
-        timer.AddComponent<MeshRenderer>();
-        var library = timer.With<tk2dSpriteAnimation>(l => l.clips = new[] { new tk2dSpriteAnimationClip("colourchangetimer", ColourChangeProperties.TimerFrames, 4, false) });
-        timer.With<tk2dAnimatedSprite>(s => { s.Library = library; s.playAutomatically = true; });
+        Clips(Obj("ColourChangeTimer", 0, -40, -11), new tk2dSpriteAnimationClip("colourchangetimer", ColourChangeProperties.TimerFrames, 4, false))
+            .GetComponent<tk2dAnimatedSprite>().playAutomatically = true;
         TutorialButton("SkipColourChangeText", "SKIP", -60);
     }
 

@@ -163,6 +163,14 @@ public static partial class Scenes
         return go;
     }
 
+    /// <summary>Gives an object a renderer and an animated sprite playing from its own library of these clips.</summary>
+    public static GameObject Clips(GameObject go, params tk2dSpriteAnimationClip[] clips)
+    {
+        go.With<MeshRenderer>();
+        go.With<tk2dAnimatedSprite>().Library = go.With<tk2dSpriteAnimation>(l => l.clips = clips);
+        return go;
+    }
+
     /// <summary>The main camera, orthographic, as every scene has.</summary>
     public static Camera MainCamera(float size = 240)
     {

@@ -390,7 +390,6 @@ namespace UnityEngine
                 if (c is Transform || c.destroyed) continue;
                 var clone = (Component)CloneMember.Invoke(c, null);
                 clone.gameObject = copy; clone.awoken = false; clone.started = false;
-                if (clone is ICloneAware aware) aware.OnCloned();
                 copy.components.Add(clone);
                 map[c] = clone;
             }
@@ -446,7 +445,4 @@ namespace UnityEngine
             throw new ArgumentException("No component type " + name);
         }
     }
-
-    /// <summary>Lets a component copy its own reference-type state when it is instantiated.</summary>
-    public interface ICloneAware { void OnCloned(); }
 }
