@@ -230,6 +230,9 @@ public class BuildControl : MonoBehaviour
         BuildCube bc = gridBaseBlocks[y, x].GetComponent<BuildCube>();
 
         Common.BuilderLevel[y, x].blockValue = newValue;
+        // A colour-change goon's first step is its painted colour, so with no other step it keeps it.
+        if (GoonTypes.IsColourChange(newValue) && Common.BuilderLevel[y, x].colourChangeProperties.colourChangeNodes.Count == 0)
+            Common.BuilderLevel[y, x].colourChangeProperties.AddNewNode(newValue, 1.0f);
 
         // Only values below Colours.Count have a palette entry. Larger values keep the previous
         // tint, but the alpha step below hides it unless the value is a wall or lift.
@@ -700,6 +703,7 @@ public class BuildControl : MonoBehaviour
             // Board edits are pushed into Common.BuilderLevel before leaving the scene, so the
             // game scene plays the edited layout.
             SetLevelGridFromBuild();
+            Common.SetLevelToCommonGrid(Common.CurrentLevel);
 			TransitionHelper.FadeOutToNewScene("Game");
 		}
 
@@ -772,22 +776,18 @@ public class BuildControl : MonoBehaviour
 				string line = sr.ReadLine();
 
 				string[] lineBits = line.Split(',');
-				// Read into a new grid that replaces Common.BuilderLevel only when every cell has
-				// been read, so a short or bad file leaves the level as it was.
-				GridBlockData[,] read = new GridBlockData[nGridY, nGridX];
 				int counter = 0;
 				for (int j = 0; j < nGridY; j++)
 				{
 					for (int i = 0; i < nGridX; i++)
 					{
-						read[j, i] = new GridBlockData(lineBits[i + counter]);
-						Debug.Log("Level block read: " + read[j, i].blockValue);
+						Common.BuilderLevel[j, i] = new GridBlockData(lineBits[i + counter]);
+						Debug.Log("Level block read: " + Common.BuilderLevel[j, i].blockValue);
 					}
 					// The row offset steps by 10, which equals nGridX, so cell (i, j) reads entry
 					// j * 10 + i.
 					counter = counter + 10;
 				}
-				Common.BuilderLevel = read;
 
 			}
 		}
@@ -800,7 +800,7 @@ public class BuildControl : MonoBehaviour
 
 		Debug.Log("Level Loaded...");
 		
-		// Runs even when reading fails, so the editor reloads with the data already in
+		// Runs even when reading fails, so the editor reloads with whatever data was already in
 		// Common.BuilderLevel.
 		Common.LoadLevelEditor();
 	}

@@ -84,13 +84,16 @@ public static class Common
 
     static Common() { ClearEditorLevel(); }
 
-    /// <summary>Copies a level into BuilderLevel, so playing it leaves levelData as loaded.</summary>
+    /// <summary>
+    /// Copies a level into BuilderLevel, so playing it leaves levelData as loaded; a level played from the
+    /// editor copies the edited grid again. Fresh copies start each colour-change goon at its first step.
+    /// </summary>
     public static void SetLevelToCommonGrid(int level)
     {
         CurrentLevel = level;
         for (int y = 0; y < 12; y++)
             for (int x = 0; x < 10; x++)
-                BuilderLevel[y, x] = new GridBlockData(levelData[level, y, x].ToString());
+                BuilderLevel[y, x] = new GridBlockData((GameButtons.ShowEditorButtons ? BuilderLevel[y, x] : levelData[level, y, x]).ToString());
     }
 
     /// <summary>Takes a 0-based stage and its level 0-5. A newly chosen level restarts the challenge clock.</summary>

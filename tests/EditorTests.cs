@@ -22,7 +22,7 @@ public class EditorTests : GameTest
         string file = Temp();
         BuildControl editor = Editor();
         Run("click SB1", "click BB2-11", "click SB50", "click BB0-11", "click SB32", "click BB2-10",
-            "click SB99", "click BB2-10", "gui Add Step", "field 1 2.5", "gui Add Step", "field 2 33");
+            "click SB99", "click BB2-10", "field 1 2.5", "gui Add Step", "field 2 33");
         string saved = editor.CreateSaveArray();
         Run("gui PLAY", "wait 120");
         Assert.Same(Common.BuilderLevel[10, 2].colourChangeProperties, Find("MG2-10").GetComponent<Goon>().colourChangeProperties);
@@ -44,6 +44,34 @@ public class EditorTests : GameTest
         Assert.Contains("Block Type: Red Goon ColourChange", Scenes.Show());
         Assert.Contains("gui field 3 \"1\"", Scenes.Show());
         File.Delete(file);
+    }
+
+    /// <summary>Steps frames until the goon of MG2-10 is another object than old, then two more.</summary>
+    static Goon NextGoon(Goon old)
+    {
+        for (int i = 0; i < 600 && (Find("MG2-10")?.GetComponent<Goon>() ?? old) == old; i++)
+            Run("wait 1");
+        Run("wait 2");
+        return Find("MG2-10").GetComponent<Goon>();
+    }
+
+    [Fact]
+    public void RetryAndPlayAgainStartTheEditedGridAtTheFirstColourStep()
+    {
+        Editor();
+        Run("click SB1", "click BB2-11", "click SB34", "click BB2-10", "click SB99", "click BB2-10",
+            "field 1 1", "gui Add Step", "field 2 35", "field 3 5", "gui PLAY");
+        Goon goon = NextGoon(null);
+        foreach (string replay in new[] { "click RetryIfFailedButton", "click EditorButton|wait 2|gui PLAY" })
+        {
+            for (int i = 0; i < 200 && goon.BlockNumber != 35; i++)
+                Run("wait 1");
+            Assert.Equal(35, goon.BlockNumber);
+            Run(replay.Split('|'));
+            goon = NextGoon(goon);
+            Assert.Equal(34, goon.BlockNumber);
+            Assert.NotNull(Find("GB2-11"));
+        }
     }
 
     [Fact]
@@ -106,7 +134,7 @@ public class EditorTests : GameTest
     public void OpenReportsMissingOrBadFilesAndKeepsTheGrid()
     {
         string bad = Temp();
-        File.WriteAllText(bad, "5,5,wall");
+        File.WriteAllText(bad, "wall,5,5");
         BuildControl editor = Editor();
         Run("click SB1", "click BB1-0", "click SB2", "click BB0-1");
         Assert.Equal("0,1,0,0,0,0,0,0,0,0,2,0,", editor.CreateSaveArray().Substring(0, 24));
