@@ -56,8 +56,10 @@ public class IntroButtons : MonoBehaviour {
             Common.LoadLevelEditor();
 		}
 		else if(this.name == "ResetDataButton") {
-			// Clears every saved value, including coins and settings.
+			// Clears every saved value, including coins and settings; the reloaded intro writes the
+			// first-start defaults again.
 			PlayerPrefs.DeleteAll();
+			Application.LoadLevel("Intro");
 		}
 		else if(this.name == "StoreButton") {
 			TransitionHelper.FadeOutToNewScene("Shop");

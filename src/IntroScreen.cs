@@ -145,12 +145,12 @@ public class IntroScreen : MonoBehaviour
 		
 		tk2dSprite SoundButtonSmallSprite = SoundButtonSmall.GetComponent<tk2dSprite>();
 		
-		// A saved -1 is applied by toggling the sound manager only while it is still on: it lasts
-		// across scenes, so a return to the intro finds it already off.
+		// The sound manager lasts across scenes, so it is toggled only where it differs from the
+		// saved setting (-1 is off).
+		if((PlayerPrefs.GetInt("SoundSetting") == -1) == SoundManager.Instance.soundOn) SoundManager.Instance.ToggleSound();
 		if(PlayerPrefs.GetInt("SoundSetting") == -1)
 		{
 			SoundButtonSmallSprite.SetSprite("NoSoundButtonSmall");
-			if(SoundManager.Instance.soundOn) SoundManager.Instance.ToggleSound();
 		}
 		else
 		{
@@ -159,10 +159,10 @@ public class IntroScreen : MonoBehaviour
 
 		tk2dSprite MusicButtonSmallSprite = MusicButtonSmall.GetComponent<tk2dSprite>();
 
+		if((PlayerPrefs.GetInt("MusicSetting") == -1) == SoundManager.Instance.musicOn) SoundManager.Instance.ToggleMusic();
 		if(PlayerPrefs.GetInt("MusicSetting") == -1)
 		{
 			MusicButtonSmallSprite.SetSprite("NoMusicButtonSmall");
-			if(SoundManager.Instance.musicOn) SoundManager.Instance.ToggleMusic();
 		}
 		else
 		{
