@@ -22,6 +22,7 @@ public class ChallengeControl : MonoBehaviour {
 	
 	public List<MUMFBUser>	MUMFBUsers;
 	public MUMFBUser SelectedMUMFBUser;
+	public List<MUMChallenge> ChallengeList = new List<MUMChallenge>();
 	
 	private FBProfile	mProfile;
 	private string		mTextJsonMe;
@@ -74,8 +75,13 @@ public class ChallengeControl : MonoBehaviour {
 		FBPlayerView	.SetActive(true);
 		TextMesh[] txts = FBPlayerView.GetComponentsInChildren<TextMesh>();
 		txts[1].text = mu.name;
-		txts[0].text = "You've won: 4";
-		txts[2].text = "You've lost: 2";
+		// Of the challenges with this friend that both have played, the lower time wins.
+		string me = PlayerPrefs.GetString("FacebookID");
+		List<int> margins = ChallengeList.Where(c => c.PlayerOneTime != 0 && c.PlayerTwoTime != 0)
+			.Select(c => c.PlayerOneId == me && c.PlayerTwoId == fbid ? c.PlayerOneTime - c.PlayerTwoTime
+				: c.PlayerTwoId == me && c.PlayerOneId == fbid ? c.PlayerTwoTime - c.PlayerOneTime : 0).ToList();
+		txts[0].text = "You've won: " + margins.Count(m => m < 0);
+		txts[2].text = "You've lost: " + margins.Count(m => m > 0);
 
 		SelectedMUMFBUser = mu;
 	}
@@ -254,7 +260,7 @@ public class ChallengeControl : MonoBehaviour {
 		
 		JsonData jd = JsonMapper.ToObject(json);
 		
-		List<MUMChallenge> ChallengeList = new List<MUMChallenge>();
+		ChallengeList = new List<MUMChallenge>();
 		
 		for(int i = 0; i <jd.Count; ++i)
 		{

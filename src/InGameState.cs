@@ -630,6 +630,7 @@ public class InGameState
             InGameUI.OnLevelComplete( isSkip );
 
             if( Common.CurrentLevel == 77 ) {
+                m_controller.UpdateSwag();
                 TransitionHelper.FadeOutToNewScene( "Completed" );
             }
         }

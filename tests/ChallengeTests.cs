@@ -42,9 +42,9 @@ public class ChallengeTests : GameTest, IDisposable
         Run("wait 30");
     }
 
-    static void Finish()
+    static void Finish(int ms = 30)
     {
-        System.Threading.Thread.Sleep(30);                      // some playing time, so the posted time is not 0
+        System.Threading.Thread.Sleep(ms);                      // some playing time, so the posted time is not 0
         Run("wait 1");
         Controller.State.OnLevelComplete(false);
         Run("wait 60", "click ChallengeCompleteButton");
@@ -69,7 +69,7 @@ public class ChallengeTests : GameTest, IDisposable
         Assert.True(Common.IsChallengeMode && made.Id > 0 && made.PlayerOneId == "1001" && made.PlayerTwoId == "1002");
         Assert.Equal(made.LevelIdentifier, Common.CurrentLevel);
         Assert.NotEqual("", Find("Controller").GetComponent<Controller>().ChallengeTimerTextMesh.text);
-        Finish();
+        Finish(300);                                            // slower than Ben
         Assert.Equal("They haven't played yet", Text("ChallengeButton" + made.Id));
 
         SignIn("ben@example.com", "banana2");
@@ -81,6 +81,11 @@ public class ChallengeTests : GameTest, IDisposable
         MUMChallenge both = Common.CurrentMUMChallenge;
         Assert.True(both.PlayerOneTime > 0 && both.PlayerTwoTime > 0);
         Assert.Equal("You: " + both.PlayerTwoTime + " | Them: " + both.PlayerOneTime, Text("ChallengeButton" + made.Id));
+        Run("click FriendButton1001");                          // won and lost count the challenges both have played
+        Assert.Equal(("You've won: 1", "You've lost: 0"), (Text("FBPlayerView", 0), Text("FBPlayerView")));
+        SignIn("ann@example.com", "apple1");
+        Run("click FriendButton1002");
+        Assert.Equal(("You've won: 0", "You've lost: 1"), (Text("FBPlayerView", 0), Text("FBPlayerView")));
     }
 
     [Fact]
