@@ -777,17 +777,19 @@ public class BuildControl : MonoBehaviour
 
 				string[] lineBits = line.Split(',');
 				int counter = 0;
+				GridBlockData[,] level = new GridBlockData[nGridY, nGridX];
 				for (int j = 0; j < nGridY; j++)
 				{
 					for (int i = 0; i < nGridX; i++)
 					{
-						Common.BuilderLevel[j, i] = new GridBlockData(lineBits[i + counter]);
-						Debug.Log("Level block read: " + Common.BuilderLevel[j, i].blockValue);
+						level[j, i] = new GridBlockData(lineBits[i + counter]);
+						Debug.Log("Level block read: " + level[j, i].blockValue);
 					}
 					// The row offset steps by 10, which equals nGridX, so cell (i, j) reads entry
 					// j * 10 + i.
 					counter = counter + 10;
 				}
+				Common.BuilderLevel = level;
 
 			}
 		}

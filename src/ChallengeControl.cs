@@ -57,7 +57,7 @@ public class ChallengeControl : MonoBehaviour {
     {
 		if(!IsLoggedIn)
 		{
-       		txtEmail 	= GUI.TextField(new Rect( 10, 50, 200 , 20), txtEmail, 25);
+       		txtEmail 	= GUI.TextField(new Rect( 10, 50, 200 , 20), txtEmail);
        		txtPassword = GUI.PasswordField(new Rect( 10, 80, 200 , 20), txtPassword, '*');
 		}    
 	}
@@ -176,6 +176,8 @@ public class ChallengeControl : MonoBehaviour {
 		else if (status == FBLoginStatus.Connected)
 		{
 			mConnecting = false;
+			IsLoggedIn = true;
+			FB.API("/me/friends", GetFriendsCallback);
 		}
 	}
 	
@@ -324,7 +326,7 @@ public class ChallengeControl : MonoBehaviour {
 				}
 			}
 			
-			if(i>0 && (i) % 8 == 0)
+			if((i+1) % 8 == 0)
 			{
 				offset += 35;
 				
@@ -362,7 +364,7 @@ public class ChallengeControl : MonoBehaviour {
 				TextMesh txt 	= btn.GetComponentInChildren<TextMesh>();
 				txt.text 		= friend.name;
 				
-				if(x>0 && (x) % 8 == 0)
+				if((rowCount+1) % 8 == 0)
 				{
 					offset += 35;
 	

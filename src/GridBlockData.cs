@@ -24,8 +24,8 @@
       for(int j = 1; j < arrays.Length; ++j) {
         string[] arrays1 = arrays[j].Split(new char[] { '&' });
 
-        // float.Parse uses the current culture, and so does ToString on the way out.
-        colourChangeProperties.AddNewNode(System.Convert.ToInt32(arrays1[0]), float.Parse(arrays1[1]));
+        // Durations are read and written with a period, whatever the device's culture.
+        colourChangeProperties.AddNewNode(System.Convert.ToInt32(arrays1[0]), float.Parse(arrays1[1], System.Globalization.CultureInfo.InvariantCulture));
       }
     }
 
@@ -44,7 +44,7 @@
         tmpStr += "$";
         tmpStr += colourChangeProperties.colourChangeNodes[j].Colour.ToString();
         tmpStr += "&";
-        tmpStr += colourChangeProperties.colourChangeNodes[j].Duration.ToString();
+        tmpStr += colourChangeProperties.colourChangeNodes[j].Duration.ToString(System.Globalization.CultureInfo.InvariantCulture);
       }
 
       return tmpStr;

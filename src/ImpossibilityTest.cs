@@ -168,9 +168,9 @@ public class ImpossibilityTest
                         num = cube.colourChangeProperties.colourChangeNodes[i].Colour - 30;
                         // A colour-change goon joins every one of its colours whose count is odd,
                         // so it can complete a pair.
-                        if (countedGoonList[num].Count % 2 != 0)
+                        if (num < 0 || num >= countedGoonList.Count || countedGoonList[num].Count % 2 != 0)
                         {
-                            if (num < countedGoonList.Count)
+                            if (num >= 0 && num < countedGoonList.Count)
                             {
                                 countedGoonList[num].Add(cube);
                             }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Text;
+using System.Globalization;
 using Holoville.HOTween;
 
 /// <summary>
@@ -72,7 +73,7 @@ public class IntroScreen : MonoBehaviour
 		
 		String DailyBonusString,Today;
 		
-		Today = DateTime.Now.ToString("MM/dd/yyyy");
+		Today = DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 		
 		// On first run the date is just stored, so no bonus is shown until a day later.
 		if (PlayerPrefs.GetString("LastBonusDate") == "") {			
@@ -82,7 +83,7 @@ public class IntroScreen : MonoBehaviour
 			DailyBonusString = PlayerPrefs.GetString("LastBonusDate");
 			
 			// convert the bonus string to a datetime variable
-			DateTime DailyVal = Convert.ToDateTime(DailyBonusString);
+			DateTime DailyVal = Convert.ToDateTime(DailyBonusString, CultureInfo.InvariantCulture);
 			
 			// add one day on the bonus string
 			DateTime dt = DailyVal.AddDays(1);

@@ -36,7 +36,7 @@ public class StageImageHelper : MonoBehaviour
     /// </summary>
     public static void Kick()
     {
-        if (s_textureArray[0].width == 1)
+        if (s_textureArray[kiStageCount - 1].width == 1)
         {
             s_instance.StartCoroutine(CreateStageImages());
         }

@@ -15,7 +15,7 @@ public static class SwagBagHelper
         SwagBag = GameObject.Find("SwagBag");
         DebugHelper.NullCheckRequiredObject(SwagBag, "SwagBag");
         s_swagSprite = SwagBag.GetComponent<tk2dSprite>();
-        DebugHelper.NullCheckRequiredObject(SwagBag, "tk2dSprite component in SwagBag");
+        DebugHelper.NullCheckRequiredObject(s_swagSprite, "tk2dSprite component in SwagBag");
         if (PlayerPrefs.GetInt("CoinMultiplier") == 2)
         {
             s_swagSprite.SetSprite("SwagBagX2");

@@ -54,6 +54,8 @@ public class ChallengeTests : GameTest, IDisposable
     [Fact]
     public void ChallengeAFriendAndJoinIt()
     {
+        SignIn("evangeline.garcia@example.com", "elder5");    // an address longer than 25 characters
+        Assert.Equal("1005", PlayerPrefs.GetString("FacebookID"));
         SignIn("ben@example.com", "banana2");                 // Ben plays once, so he is a friend who plays
         Assert.Contains("Wrong email or password", SignIn("ann@example.com", "pear"));
         Assert.Contains("Wrong email or password", SignIn("ann@example.com", ""));

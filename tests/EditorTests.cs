@@ -1,5 +1,6 @@
 // The level editor (job 8): painting, the colour-change panel, saving and opening through the file browser.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -83,6 +84,10 @@ public class EditorTests : GameTest
         Assert.Equal(1.5f, cell.colourChangeProperties.colourChangeNodes[1].Duration);
         Assert.Equal("37$32&0.5$33&1.5", cell.ToString());
         Assert.Equal("7", "" + new GridBlockData("7"));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");  // a comma-decimal device reads and writes the same files
+        try { Assert.Equal("37$32&0.5$33&1.5", new GridBlockData("37$32&0.5$33&1.5").ToString()); }
+        finally { CultureInfo.CurrentCulture = culture; }
         Assert.Throws<FormatException>(() => new GridBlockData("x"));
         Assert.Throws<IndexOutOfRangeException>(() => new GridBlockData("32$33"));
     }

@@ -135,5 +135,9 @@ public class GameTests : GameTest
         Scenes.Start("Game");
         Run("wait 20");
         Assert.False(Impossible());
+        Common.BuilderLevel[10, 1].colourChangeProperties.colourChangeNodes[1].Colour = 5;   // a step colour outside 30-41 is left out
+        Scenes.Start("Game");
+        Run("wait 20");
+        Assert.True(Impossible());
     }
 }
