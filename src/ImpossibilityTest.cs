@@ -168,17 +168,16 @@ public class ImpossibilityTest
                         num = cube.colourChangeProperties.colourChangeNodes[i].Colour - 30;
                         // A colour-change goon joins every one of its colours whose count is odd,
                         // so it can complete a pair.
-                        if (num < 0 || num >= countedGoonList.Count || countedGoonList[num].Count % 2 != 0)
+                        if (num >= 0 && num < countedGoonList.Count)
                         {
-                            if (num >= 0 && num < countedGoonList.Count)
+                            if (countedGoonList[num].Count % 2 != 0)
                             {
                                 countedGoonList[num].Add(cube);
                             }
-                            else
-                            {
-                                DebugHelper.TraceError("Controller", "CheckForSolitaryGoons: Unexpected value for \'magic number\' c = " + num);
-                            }
-
+                        }
+                        else
+                        {
+                            DebugHelper.TraceError("Controller", "CheckForSolitaryGoons: Unexpected value for \'magic number\' c = " + num);
                         }
                     }
                 }
