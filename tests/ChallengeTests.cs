@@ -1,4 +1,4 @@
-// Challenge a friend (job 9) through the Challenge and Game scenes, against the UnityFB stand-in and the servers
+// Challenge a friend through the Challenge and Game scenes, against the UnityFB stand-in and the servers
 // stand-in that ServerFixture starts for the test run.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// The level editor (job 8): painting, the colour-change panel, saving and opening through the file browser.
+// The level editor: painting, the colour-change panel, saving and opening through the file browser.
 using System;
 using System.Globalization;
 using System.IO;

@@ -1,4 +1,4 @@
-// Playing a level (job 4) through the host's Game scene: moves, merges, completion, and the rules they rest on.
+// Playing a level through the host's Game scene: moves, merges, completion, and the rules they rest on.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Stage select (job 3): the Stages scene as the host builds it, then the rules it rests on: the 78 level files,
+// Stage select: the Stages scene as the host builds it, then the rules it rests on: the 78 level files,
 // LevelStats states, stage stepping bounds and the S<stage>_L<level> button names.
 using System;
 using System.Linq;
