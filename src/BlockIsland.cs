@@ -104,8 +104,7 @@ public class BlockIsland
         {
             if (block.CollisionTest(velocity))
             {
-                GameObject justHit = PlayAreaGrid.JustHit;
-                Block otherBlock = justHit.GetComponent<Block>();
+                Block otherBlock = PlayAreaGrid.JustHit.GetComponent<Block>();
 
                 // Hits on blocks of the same island are ignored, so members never block each
                 // other.

@@ -399,9 +399,7 @@ public class BuildControl : MonoBehaviour
             // 4 * (10 - 1) = 36 in each axis.
             newObject.transform.localScale = new Vector3(4 * (CubeSize - Padding), 4 * (CubeSize - Padding), 4 * (CubeSize - Padding));
 
-            tk2dSprite blockSprite = newObject.GetComponent<tk2dSprite>();
-
-            SetSpriteFromIndex(blockSprite, theIndex);
+            SetSpriteFromIndex(newObject.GetComponent<tk2dSprite>(), theIndex);
         }
         else
         {
@@ -558,8 +556,7 @@ public class BuildControl : MonoBehaviour
     /// </summary>
     private void RemoveHitBox(GameObject target)
     {
-        BoxCollider cb1 = target.GetComponent<BoxCollider>();
-        Destroy(cb1);
+        Destroy(target.GetComponent<BoxCollider>());
     }
 
     /// <summary>
@@ -573,8 +570,7 @@ public class BuildControl : MonoBehaviour
         {
             if (go != null)
             {
-                BuildCube bc = go.GetComponent<BuildCube>();
-                bc.DeselectMe();
+                go.GetComponent<BuildCube>().DeselectMe();
             }
         }
     }
@@ -594,8 +590,7 @@ public class BuildControl : MonoBehaviour
 
         foreach (GameObject go in BuildGridBlocks)
         {
-            BuildCube bc = go.GetComponent<BuildCube>();
-            Common.BuilderLevel[j, i].blockValue = bc.BlockNumber;
+            Common.BuilderLevel[j, i].blockValue = go.GetComponent<BuildCube>().BlockNumber;
             
             i++;
             if (i == nGridX)
@@ -744,8 +739,7 @@ public class BuildControl : MonoBehaviour
 		// colour-change goon.
 		if (GoonTypes.IsColourChange(Common.BuilderLevel[selectedGridBlockY, selectedGridBlockX].blockValue))
 		{
-			BuildCube blockBase = gridBaseBlocks[selectedGridBlockY, selectedGridBlockX].GetComponent<BuildCube>();
-			blockBase.colourChangeProperties.OnGUI(110, 215);
+			gridBaseBlocks[selectedGridBlockY, selectedGridBlockX].GetComponent<BuildCube>().colourChangeProperties.OnGUI(110, 215);
 		}
 	}
 	
@@ -773,9 +767,7 @@ public class BuildControl : MonoBehaviour
 			using (StreamReader sr = new StreamReader(filename))
 			{
 
-				string line = sr.ReadLine();
-
-				string[] lineBits = line.Split(',');
+				string[] lineBits = sr.ReadLine().Split(',');
 				int counter = 0;
 				GridBlockData[,] level = new GridBlockData[nGridY, nGridX];
 				for (int j = 0; j < nGridY; j++)

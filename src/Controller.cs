@@ -277,7 +277,7 @@ public class Controller : MonoBehaviour
 			{
 				// Dividing by 100000 turns 100-ns ticks into hundredths of a second. Example:
 				// 12.34 s elapsed shows 1234. This overflows int after about 248 days.
-				ChallengeTimeTicks = Convert.ToInt32((DateTime.Now.Ticks - Convert.ToInt64(Common.ChallengeStartedAt.Value.Ticks)) / 100000L);
+				ChallengeTimeTicks = Convert.ToInt32((DateTime.Now.Ticks - Common.ChallengeStartedAt.Value.Ticks) / 100000L);
 				ChallengeTimerTextMesh.text = ChallengeTimeTicks.ToString();
 				ChallengeTimerTextMeshShadow.text = ChallengeTimeTicks.ToString();
 				ChallengeTimeTextMesh.text = ChallengeTimeTicks.ToString();
@@ -401,7 +401,6 @@ public class Controller : MonoBehaviour
 				{
 					foreach (GameObject block in JoinedBlocks)
 					{
-						Goon block_goon = block.GetComponent<Goon>();
 						PlayAreaGrid.RemoveFromPlay(block);
                     }
 					

@@ -6,7 +6,7 @@ public class MathHelper {
 	public static float ByteToUnit(int b) {
 		// Maps 0..255 to 0..1, so 128 gives about 0.502; values outside that range are not
 		// clamped.
-		return (float)b / 255.0f;
+		return b / 255.0f;
 	}
 }
 

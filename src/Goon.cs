@@ -121,8 +121,7 @@ public class Goon : Block
                 Debug.Log("Registered colour change in Goon Update, new colour is: " + colourChangeProperties.CurrentColour);
                 m_sprite.SetSprite(GoonTypes.GetSpriteName(GoonTypes.GetBaseGoonType(colourChangeProperties.CurrentColour)));
                 BlockNumber = colourChangeProperties.CurrentColour;
-                List<GameObject> gameObjs = this.Controller.PlayAreaGrid.GetJoinedBlocks(this);
-                this.Controller.TellJoin(gameObjs);
+                this.Controller.TellJoin(this.Controller.PlayAreaGrid.GetJoinedBlocks(this));
             }
         }
 
@@ -225,8 +224,7 @@ public class Goon : Block
 
     protected override void OnCollision(Block collider)
     {
-        List<GameObject> gameObjs = this.Controller.PlayAreaGrid.GetJoinedBlocks(this);
-        this.Controller.TellJoin(gameObjs);
+        this.Controller.TellJoin(this.Controller.PlayAreaGrid.GetJoinedBlocks(this));
     }
 
 }

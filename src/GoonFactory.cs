@@ -53,9 +53,7 @@ public class GoonFactory
     {
         // Prefabs are named by zero-based base colour.
         int colourIndex = GoonTypes.GetBaseGoonType(goonIndex) - 1;
-        string resourceString = "MiniGoons/goon-" + colourIndex;
-        
-        return resourceString;
+        return "MiniGoons/goon-" + colourIndex;
     }
 
     public static GameObject MakeGoon(int goonIndex)

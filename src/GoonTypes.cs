@@ -141,29 +141,21 @@ using UnityEngine;
     /// Takes a type id, as its callers pass; e.g. 22 is RED_BOMB.
     /// </summary>
     public static bool IsBomb(int goonType) {
-
-      var type = goonType;
-
-      return type == RED_BOMB || type == ORANGE_BOMB || type == YELLOW_BOMB || type == GREEN_BOMB || type == LIGHT_BLUE_BOMB || type == BLUE_BOMB || type == DARK_BLUE_BOMB || type == DARK_PINK_BOMB || type == DARK_PINK_BOMB_2 || type == PINK_BOMB;
+      return goonType == RED_BOMB || goonType == ORANGE_BOMB || goonType == YELLOW_BOMB || goonType == GREEN_BOMB || goonType == LIGHT_BLUE_BOMB || goonType == BLUE_BOMB || goonType == DARK_BLUE_BOMB || goonType == DARK_PINK_BOMB || goonType == DARK_PINK_BOMB_2 || goonType == PINK_BOMB;
     }
 
     /// <summary>
     /// Also takes a type id, e.g. 12 is RED_ANTIGRAV.
     /// </summary>
     public static bool IsAntiGravity(int goonType) {
-      
-      var type = goonType;
-
-      return type == RED_ANTIGRAV || type == ORANGE_ANTIGRAV || type == YELLOW_ANTIGRAV || type == GREEN_ANTIGRAV || type == LIGHT_BLUE_ANTIGRAV || type == BLUE_ANTIGRAV || type == DARK_BLUE_ANTIGRAV || type == DARK_PINK_ANTIGRAV || type == DARK_PINK_ANTIGRAV_2 || type == PINK_ANTIGRAV;
+      return goonType == RED_ANTIGRAV || goonType == ORANGE_ANTIGRAV || goonType == YELLOW_ANTIGRAV || goonType == GREEN_ANTIGRAV || goonType == LIGHT_BLUE_ANTIGRAV || goonType == BLUE_ANTIGRAV || goonType == DARK_BLUE_ANTIGRAV || goonType == DARK_PINK_ANTIGRAV || goonType == DARK_PINK_ANTIGRAV_2 || goonType == PINK_ANTIGRAV;
     }
 
     /// <summary>
     /// Also takes a type id, e.g. 32 is RED_COLOURCHANGE.
     /// </summary>
     public static bool IsColourChange(int goonType) {
-      var type = goonType;
-
-      return type == RED_COLOURCHANGE || type == ORANGE_COLOURCHANGE || type == YELLOW_COLOURCHANGE || type == GREEN_COLOURCHANGE || type == LIGHT_BLUE_COLOURCHANGE || type == BLUE_COLOURCHANGE || type == DARK_BLUE_COLOURCHANGE || type == DARK_PINK_COLOURCHANGE || type == DARK_PINK_COLOURCHANGE_2 || type == PINK_COLOURCHANGE;
+      return goonType == RED_COLOURCHANGE || goonType == ORANGE_COLOURCHANGE || goonType == YELLOW_COLOURCHANGE || goonType == GREEN_COLOURCHANGE || goonType == LIGHT_BLUE_COLOURCHANGE || goonType == BLUE_COLOURCHANGE || goonType == DARK_BLUE_COLOURCHANGE || goonType == DARK_PINK_COLOURCHANGE || goonType == DARK_PINK_COLOURCHANGE_2 || goonType == PINK_COLOURCHANGE;
     }
 
     /// <summary>

@@ -7,8 +7,7 @@ public class ImpossibilityTest
     public static bool CheckImpossibility(PlayAreaGrid grid)
     {
         // Any fallen goon makes the level unsolvable at once.
-        bool falling = grid.CheckForFallenGoons();
-        if (falling) return true;
+        if (grid.CheckForFallenGoons()) return true;
 
         bool hasMovingBlocks = HasLifts(grid);
 
@@ -89,7 +88,6 @@ public class ImpossibilityTest
 
     static List<List<Goon>> CountGoons(PlayAreaGrid grid)
     {
-        bool hasMovingBlocks = HasLifts(grid);
         // Twelve slots indexed by standard id 2-11 (0 and 1 stay empty); higher values are logged
         // and skipped.
         List<List<Goon>> countedGoonList = new List<List<Goon>>

@@ -131,8 +131,7 @@ public class InGameState
             string[] stageBonuses = PlayerPrefs.GetString( "StageBonuses" ).Split( ',' );
             if ( stageBonuses[ Common.CurrentStage + 1 ] == "0" ) {
                 stageBonuses[ Common.CurrentStage + 1 ] = "1";
-                string temp = string.Join( ",", stageBonuses );
-                PlayerPrefs.SetString( "StageBonuses", temp );
+                PlayerPrefs.SetString( "StageBonuses", string.Join( ",", stageBonuses ) );
                 Common.IsDailyBonus = false;
                 TransitionHelper.FadeOutToNewScene( "Fruity" );
             }
@@ -616,8 +615,7 @@ public class InGameState
                 levelStats[Common.CurrentLevel + 1] = "0";
             }
 
-            string temp = string.Join( ",", levelStats );
-            PlayerPrefs.SetString( "LevelStats", temp );
+            PlayerPrefs.SetString( "LevelStats", string.Join( ",", levelStats ) );
 
             Controller.HackTellControllerCompletedDollarsString( Common.Dollars.ToString() );
             // Level 77 skips the complete window. After analytics and InGameUI are told, the

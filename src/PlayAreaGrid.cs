@@ -46,24 +46,16 @@ public class PlayAreaGrid
         GridBlockData[,] o_levelData = Common.BuilderLevel;
 
         // First create the grid blocks.
-        int progressCount = 11;
-        int blockCounter = 0;
         int currentblockChildindex = 0;
-        int crosses = 0;
         bool[] flags = new bool[8];
 
         for (int y = 0; y < nGridY; y++)
         {
-            progressCount++;
             // Columns run right to left, so ActiveBlockIndex numbers cells from the right within
             // each row.
             for (int x = 9; x >= 0; x--)
             {
                 Vector3 pos = new Vector3(nStartX + x * nGridY, nStartY - y * nGridY, 0.0f);
-
-
-                progressCount++;
-                ++blockCounter;
 
                 // An empty cell on the bottom row gets a hazard strip half a cell lower instead of
                 // a block; it is not added to ActiveGridBlocks.
@@ -187,7 +179,6 @@ public class PlayAreaGrid
                         flags[j] = false;
 
                     cube.MovingDirection = 1;
-                    ++crosses;
                 }
                 if (o_levelData[y, x].blockValue == 70)
                 {
@@ -195,7 +186,6 @@ public class PlayAreaGrid
                         flags[j] = false;
 
                     cube.MovingDirection = 4;
-                    ++crosses;
                 }
 
                 if (o_levelData[y, x].blockValue > 0)
@@ -276,15 +266,12 @@ public class PlayAreaGrid
     /// </summary>
     public bool CheckForFallenGoons()
     {
-        bool hasFallen = false;
-
         foreach (GameObject gridBlock in this.ActiveGridBlocks)
         {
             Goon goon = gridBlock.GetComponent<Goon>();
             if (goon != null)
             {
-                Vector3 Pos = gridBlock.transform.position;
-                if (Pos.y < -10.0f)
+                if (gridBlock.transform.position.y < -10.0f)
                 {
                     this.RemoveFromPlay(gridBlock);
                     return true;

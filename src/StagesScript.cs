@@ -152,14 +152,12 @@ public class StagesScript : MonoBehaviour {
             {
                 for (int j = 0; j < 3; j++)
                 {
-                    float li3 = (float)i;
-
                     // A 1-based index across all stages, e.g. stage 2, level 4 gives 11.
                     int actualLevelNumber = (stageNumber - 1)*6 + levelNumber + 1;
                     Vector3 position = new Vector3
                             (
-                                stage.transform.position.x + (levelNumber - 4 * i) * 26f - 28f + 28f * li3, 
-                                stageBackerY + 12f - 38f * li3, 
+                                stage.transform.position.x + (levelNumber - 4 * i) * 26f - 28f + 28f * i, 
+                                stageBackerY + 12f - 38f * i, 
                                 -2f
                             );
 
@@ -188,7 +186,6 @@ public class StagesScript : MonoBehaviour {
 
 
 
-                    string stat = LevelStats[actualLevelNumber - 1];
                     bool locked = LevelStats[actualLevelNumber - 1] == "1";
                     bool complete = LevelStats[actualLevelNumber - 1] == "2";
 
@@ -254,8 +251,7 @@ public class StagesScript : MonoBehaviour {
 	{	
 		// Expects "S<stage>_L<level>"; the stage is converted to 0-based and the level stays
 		// 0-based.
-		string trimmed1 = l.Replace("S", string.Empty).Replace("L", string.Empty);
-		string[] splits = trimmed1.Split('_');
+		string[] splits = l.Replace("S", string.Empty).Replace("L", string.Empty).Split('_');
 		Common.SetLevelToCommonGridWithStage(System.Convert.ToInt32(splits[0]) - 1, System.Convert.ToInt32(splits[1]));
 		TransitionHelper.FadeOutToNewScene ("Game");
 	}
@@ -267,7 +263,7 @@ public void RemoveDupes ()
 			DebugHelper.Trace("StagesScript", "Checking stage: " + i);
 			for (int j = 0; j < 6; j++) {
 				string asset = "LevelData/Group" + i.ToString() + "/level" + j.ToString();
-				TextAsset levelFile = Instantiate(Resources.Load("LevelData/Group" +i.ToString()+ "/level" +j.ToString())) as TextAsset;
+				TextAsset levelFile = Instantiate(Resources.Load(asset)) as TextAsset;
 				string text = levelFile.text;
 				if (!hashes.Contains(text)) {
 					hashes.Add(text);
@@ -280,9 +276,8 @@ public void RemoveDupes ()
 	
 	void LoadLevelFromFile (int stage, int levelNumber)
 	{
-		int groupNumber = stage;
 		int offsetLevelNumber = levelNumber + (stage * 6);
-		string asset = "LevelData/Group" + groupNumber.ToString() + "/level" +levelNumber.ToString();
+		string asset = "LevelData/Group" + stage.ToString() + "/level" +levelNumber.ToString();
 		TextAsset levelFile = Instantiate(Resources.Load(asset)) as TextAsset;
 		string text = levelFile.text;
 		// A file holds 120 comma-separated cells, read in rows of 10.
@@ -301,7 +296,6 @@ public void RemoveDupes ()
     void LayoutLevelButton(GameObject levelButton, int stage, int levelNumber)
     {
 		int offsetLevelNumber = levelNumber + (stage * 6);
-		Vector3 originalPosition = levelButton.transform.position;
 		GameObject imgThinger = levelButton.transform.FindChild("ImageThinger").gameObject;
 		
 		if(LevelStats[offsetLevelNumber] != "1")
