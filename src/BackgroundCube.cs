@@ -57,7 +57,7 @@ public class BackgroundCube : MonoBehaviour {
 		// above. The rows are 0 front, 2 top, 3 bottom, 4 and 5 sides, 6 and 7 top and bottom
 		// edges, and 8 and 9 corners. Within each row, 0 and 1 are the lower corners and 2 and 3
 		// the upper corners.
-		Vector2[,] faceUVs = BackgroundMaterialManager.currentMaterialRecord.GetFaceUVs(gridX, gridY, 10, 12);
+		Vector2[,] faceUVs = BackgroundMaterialManager.currentMaterialRecord.GetFaceUVs(gridX, gridY, PlayAreaGrid.nGridX, PlayAreaGrid.nGridY);
 		int vertIndex = 0, UVindex = 0, triIndex = 0;
 
 		//Front face - this is always there

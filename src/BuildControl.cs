@@ -777,9 +777,8 @@ public class BuildControl : MonoBehaviour
 						level[j, i] = new GridBlockData(lineBits[i + counter]);
 						Debug.Log("Level block read: " + level[j, i].blockValue);
 					}
-					// The row offset steps by 10, which equals nGridX, so cell (i, j) reads entry
-					// j * 10 + i.
-					counter = counter + 10;
+					// The row offset steps by nGridX, so cell (i, j) reads entry j * nGridX + i.
+					counter = counter + nGridX;
 				}
 				Common.BuilderLevel = level;
 

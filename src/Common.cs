@@ -91,8 +91,8 @@ public static class Common
     public static void SetLevelToCommonGrid(int level)
     {
         CurrentLevel = level;
-        for (int y = 0; y < 12; y++)
-            for (int x = 0; x < 10; x++)
+        for (int y = 0; y < PlayAreaGrid.nGridY; y++)
+            for (int x = 0; x < PlayAreaGrid.nGridX; x++)
                 BuilderLevel[y, x] = new GridBlockData((GameButtons.ShowEditorButtons ? BuilderLevel[y, x] : levelData[level, y, x]).ToString());
     }
 
@@ -123,9 +123,9 @@ public static class Common
 
     public static void ClearEditorLevel()
     {
-        BuilderLevel = new GridBlockData[12, 10];
-        for (int y = 0; y < 12; y++)
-            for (int x = 0; x < 10; x++)
+        BuilderLevel = new GridBlockData[PlayAreaGrid.nGridY, PlayAreaGrid.nGridX];
+        for (int y = 0; y < PlayAreaGrid.nGridY; y++)
+            for (int x = 0; x < PlayAreaGrid.nGridX; x++)
                 BuilderLevel[y, x] = new GridBlockData((int)GoonValues.GRID_EMPTY);
         BuilderLevelTitle = cachedSaveFilename = string.Empty;
     }

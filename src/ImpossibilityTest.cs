@@ -126,15 +126,15 @@ public class ImpossibilityTest
                     {
                         num -= Cube.VerticalMovementFlag;
                     }
-                    else if (num >= 32)
+                    else if (num >= GoonTypes.RED_COLOURCHANGE)
                     {
                         num -= 30;
                     }
-                    else if (num >= 22)
+                    else if (num >= GoonTypes.RED_BOMB)
                     {
                         num -= 20;
                     }
-                    else if (num >= 12)
+                    else if (num >= GoonTypes.RED_ANTIGRAV)
                     {
                         num -= 10;
                     }

@@ -6,7 +6,7 @@ public class LevelData {
   }
  
     private string _title;
-    private GridBlockData[,] _grid = new GridBlockData[12, 10];
+    private GridBlockData[,] _grid = new GridBlockData[PlayAreaGrid.nGridY, PlayAreaGrid.nGridX];
 
     public string Export() {
 

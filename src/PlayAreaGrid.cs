@@ -72,7 +72,7 @@ public class PlayAreaGrid
                 GameObject blockObject;
 
                 // Values 2 to 49 are goons; 1 and 50 upward fall through to the cube path.
-                if (o_levelData[y, x].blockValue > 1 && o_levelData[y, x].blockValue < 50)
+                if (o_levelData[y, x].blockValue > 1 && o_levelData[y, x].blockValue < Cube.VerticalMovementFlag)
                 {
                     // Its a goon.
                     Debug.Log("About to make goon in the factory" );
@@ -173,14 +173,14 @@ public class PlayAreaGrid
                 cube.BlockNumber = o_levelData[y, x].blockValue;
 
                 // 50 and 70 are moving crosses with direction 1 and 4 and no joined edges.
-                if (o_levelData[y, x].blockValue == 50)
+                if (o_levelData[y, x].blockValue == Cube.VerticalMovementFlag)
                 {
                     for (int j = 0; j < 8; j++)
                         flags[j] = false;
 
                     cube.MovingDirection = 1;
                 }
-                if (o_levelData[y, x].blockValue == 70)
+                if (o_levelData[y, x].blockValue == Cube.HorizontalMovementFlag)
                 {
                     for (int j = 0; j < 8; j++)
                         flags[j] = false;

@@ -122,7 +122,7 @@ public class StagesScript : MonoBehaviour {
 		// Level files are parsed only once; later visits reuse Common.levelData.
 		if (Common.levelData == null)
 		{
-			_levels = new GridBlockData[78,12,10];
+			_levels = new GridBlockData[78,PlayAreaGrid.nGridY,PlayAreaGrid.nGridX];
 			for (int i = 0; i < 13; i++) {
 				for (int j = 0; j < 6; j++) {
 					LoadLevelFromFile(i,j);
@@ -283,13 +283,13 @@ public void RemoveDupes ()
 		// A file holds 120 comma-separated cells, read in rows of 10.
 		string[] grid = text.Split(',');
 		int splitCount = 0;
-		for(int y = 0; y < 12; y++)
+		for(int y = 0; y < PlayAreaGrid.nGridY; y++)
 		{
-			for(int x = 0; x < 10; x++)
+			for(int x = 0; x < PlayAreaGrid.nGridX; x++)
 			{
 				_levels [offsetLevelNumber,y, x] = new GridBlockData(grid[x + splitCount]);
 			}
-			splitCount += 10;
+			splitCount += PlayAreaGrid.nGridX;
 		}        
     }
 

@@ -61,7 +61,7 @@ public static class SwipeHandler
             ++m_startSwipeFrameCount;
             // A press must last 3 frames before it counts as a swipe, leaving short taps for
             // selection.
-            if (m_startSwipeFrameCount >= 3)
+            if (m_startSwipeFrameCount >= k_framesBeforeSwipe)
                 m_swiping = true;
         }
 
