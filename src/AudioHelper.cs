@@ -33,10 +33,10 @@ public static class AudioHelper{
 	
 	public static void ToggleSound()
 	{
-		int currenSoundSetting = PlayerPrefs.GetInt("SoundSetting");
+		int currentSoundSetting = PlayerPrefs.GetInt("SoundSetting");
 		// Negating flips the setting only between nonzero values; a stored 0 (or a missing key,
 		// which reads as 0) stays 0 and keeps showing the "on" icon.
-		PlayerPrefs.SetInt("SoundSetting", -currenSoundSetting);
+		PlayerPrefs.SetInt("SoundSetting", -currentSoundSetting);
 		SoundManager.Instance.ToggleSound();
 		UpdateInGameButtons();
 	}

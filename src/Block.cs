@@ -251,16 +251,16 @@ public class Block : MonoBehaviour
 
     public void ResolvePositionToGrid()
     {
-        Vector3 grindedPosition = gameObject.transform.position;
+        Vector3 gridPosition = gameObject.transform.position;
 
         // Snaps to the nearest 12-unit cell, with the grid origin at x = PlayAreaGrid.nStartX and
         // y = PlayAreaGrid.nStartY.
-        grindedPosition.x = Mathf.Round((grindedPosition.x - PlayAreaGrid.nStartX) * (1f / 12f));
-        grindedPosition.y = Mathf.Round((grindedPosition.y - PlayAreaGrid.nStartY) * (1f / 12f));
-        grindedPosition.z = Mathf.Round((grindedPosition.z * (1f / 12f)));
+        gridPosition.x = Mathf.Round((gridPosition.x - PlayAreaGrid.nStartX) * (1f / 12f));
+        gridPosition.y = Mathf.Round((gridPosition.y - PlayAreaGrid.nStartY) * (1f / 12f));
+        gridPosition.z = Mathf.Round((gridPosition.z * (1f / 12f)));
 
         // Convert back to grid coords and then to space coords
-        gameObject.transform.position = (grindedPosition * 12f) + new Vector3(PlayAreaGrid.nStartX, PlayAreaGrid.nStartY, 0f);
+        gameObject.transform.position = (gridPosition * 12f) + new Vector3(PlayAreaGrid.nStartX, PlayAreaGrid.nStartY, 0f);
     }
 
     private void UpdateFrameDiff()

@@ -116,18 +116,18 @@ public class BlockIsland
             }
         }
 
-        bool reversing = willCollide;
+        bool breakIsland = willCollide;
         Vector3 movement = velocity;
 
         if (willCollide && Base.ReverseDirectionOnCollide())
         {
-            // A vertical base keeps the island whole while reversing; a horizontal one breaks it.
-            reversing = Base.IsHorizontalMover;
+            // A vertical base keeps the island whole while breakIsland; a horizontal one breaks it.
+            breakIsland = Base.IsHorizontalMover;
             Base.RequestReverseDirection(); // Request does not reverse it instantly.
             movement = Vector3.zero; // Don't move this frame, instead we'll move the reverse direction on the next frame.
         }
 
-        if (!reversing)
+        if (!breakIsland)
         {
             foreach (Block block in m_blocks)
             {

@@ -474,20 +474,20 @@ public class BuildControl : MonoBehaviour
                 RemoveHitBox(gridGoonsColourChange[j, i]);
 
                 gridBaseBlocks[j, i].name = "BB" + i.ToString() + "-" + j.ToString();
-                BuildCube cb1 = gridBaseBlocks[j, i].GetComponent<BuildCube>();
+                BuildCube gridCube = gridBaseBlocks[j, i].GetComponent<BuildCube>();
                 // The cube and the level cell share the same properties object, so edits in the
                 // properties panel go straight into the level data.
-                cb1.colourChangeProperties = Common.BuilderLevel[j, i].colourChangeProperties;
-                cb1.buildControl = this;
-                cb1.GridX = i;
-                cb1.GridY = j;
+                gridCube.colourChangeProperties = Common.BuilderLevel[j, i].colourChangeProperties;
+                gridCube.buildControl = this;
+                gridCube.GridX = i;
+                gridCube.GridY = j;
 
                 // Done after GridX and GridY are set, and BlockNumber is copied after it so the
                 // cube matches the loaded value.
                 SetNewValueToGrid(i, j, Common.BuilderLevel[j, i].blockValue);
 
-                cb1.BlockNumber = Common.BuilderLevel[j, i].blockValue;
-                cb1.BlockType = "grid";
+                gridCube.BlockNumber = Common.BuilderLevel[j, i].blockValue;
+                gridCube.BlockType = "grid";
                 // Cells are added row by row; SetLevelGridFromBuild depends on this order to map
                 // the list back to [j, i].
                 BuildGridBlocks.Add(gridBaseBlocks[j,i]);
@@ -507,28 +507,28 @@ public class BuildControl : MonoBehaviour
                 if (j == 0 || (i >= 2 && i <= 9) || (j == 1 && i == 0))
                 {
                     GameObject buildToolBlock = GetBuildObjectForIndex(i + j * 10, new Vector3(10 * 12 + j * 10, nStartY - i*CubeSize, nStartZ));
-                    BuildCube cb2 = buildToolBlock.GetComponent<BuildCube>();
-                    cb2.buildControl = this;
-                    cb2.BlockType = "tool";
+                    BuildCube toolCube = buildToolBlock.GetComponent<BuildCube>();
+                    toolCube.buildControl = this;
+                    toolCube.BlockType = "tool";
 
                     // Rows 10 and 11 of column 0 are turned into the vertical and horizontal lift
                     // tools and take their palette colours.
                     if (i == 10 && j == 0)
                     {
-                        cb2.blockSprite.color = Colours[i];
-                        cb2.BlockNumber = (int)Common.GoonValues.GRID_VLIFT;
+                        toolCube.blockSprite.color = Colours[i];
+                        toolCube.BlockNumber = (int)Common.GoonValues.GRID_VLIFT;
                         buildToolBlock.transform.localScale = new Vector3((CubeSize / 2) - Padding, CubeSize - Padding, CubeSize - Padding);
                     }
                     else if (i == 11 && j == 0)
                     {
-                        cb2.blockSprite.color = Colours[i];
-                        cb2.BlockNumber = (int)Common.GoonValues.GRID_HLIFT;
+                        toolCube.blockSprite.color = Colours[i];
+                        toolCube.BlockNumber = (int)Common.GoonValues.GRID_HLIFT;
                         buildToolBlock.transform.localScale = new Vector3(CubeSize - Padding, (CubeSize / 2) - Padding, CubeSize - Padding);
                     }
                     else if (j == 1 && i == 0)
                     {
-                        cb2.BlockNumber = SelectValue;
-                        cb2.blockSprite.color = Color.yellow;
+                        toolCube.BlockNumber = SelectValue;
+                        toolCube.blockSprite.color = Color.yellow;
                     }
                     else
                     {
@@ -536,14 +536,14 @@ public class BuildControl : MonoBehaviour
                         // tools are tinted.
                         if (i < 2 || i > 11)
                         {
-                            cb2.blockSprite.color = Colours[i];
+                            toolCube.blockSprite.color = Colours[i];
                         }
-                        cb2.BlockNumber = i + j * 10;
+                        toolCube.BlockNumber = i + j * 10;
                     }
 
                     // Named after the tool value, as the select brush (row 0 of column 1) and the
                     // vertical lift (row 10 of column 0) both sit at i + j * 10 = 10.
-                    buildToolBlock.name = "SB" + cb2.BlockNumber.ToString();
+                    buildToolBlock.name = "SB" + toolCube.BlockNumber.ToString();
                     BuildToolBlocks.Add(buildToolBlock);
                 }
             }
@@ -619,11 +619,11 @@ public class BuildControl : MonoBehaviour
                 {
                     // Each line must contain a '#'; a line without one has no second part and
                     // throws, which falls into the catch below.
-                    string[] lineBits2 = line.Split('#');
-                    if (lineBits2[0] != LevelTitleText)
+                    string[] lineBits = line.Split('#');
+                    if (lineBits[0] != LevelTitleText)
                     {
-                        Common.LevelTitles.Add(lineBits2[0]);
-                        Common.LevelArrays.Add(lineBits2[1]);
+                        Common.LevelTitles.Add(lineBits[0]);
+                        Common.LevelArrays.Add(lineBits[1]);
                     }
                 }
                 Common.LevelTitles.Add(levelTitleText);
@@ -635,26 +635,26 @@ public class BuildControl : MonoBehaviour
 				// SortedDictionary.Add throws on a duplicate title, so the list may contain each
 				// title only once.
 				SortedDictionary<string, string> dictionarySort = new SortedDictionary<string, string>();
-				foreach (string lt in Common.LevelTitles)
+				foreach (string title in Common.LevelTitles)
 				{
-					dictionarySort.Add(lt, Common.LevelArrays[i]);
+					dictionarySort.Add(title, Common.LevelArrays[i]);
 					i++;
 				}
 				
 				Common.LevelTitles.Clear();
 				Common.LevelArrays.Clear();
-				foreach (string tl in dictionarySort.Keys) {
-					Common.LevelTitles.Add(tl);
-					Common.LevelArrays.Add(dictionarySort[tl]);
+				foreach (string title in dictionarySort.Keys) {
+					Common.LevelTitles.Add(title);
+					Common.LevelArrays.Add(dictionarySort[title]);
 				}
             }
 
             
             StringBuilder sb = new StringBuilder();
             int j = 0;
-            foreach (string p in Common.LevelTitles)
+            foreach (string title in Common.LevelTitles)
             {
-                sb.AppendFormat("{0}#{1}{2}", p, Common.LevelArrays[j], Environment.NewLine);
+                sb.AppendFormat("{0}#{1}{2}", title, Common.LevelArrays[j], Environment.NewLine);
                 j++;
             }
             
@@ -804,10 +804,10 @@ public class BuildControl : MonoBehaviour
 	/// </summary>
 	public void OnSaveFileSelected(string filename)
 	{
-		string myArray = CreateSaveArray();
+		string saveString = CreateSaveArray();
 		try
 		{
-		    File.WriteAllText(filename, myArray);                    
+		    File.WriteAllText(filename, saveString);                    
         }
 		catch (Exception e)
 		{

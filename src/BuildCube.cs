@@ -50,17 +50,17 @@ public class BuildCube : MonoBehaviour {
         {
             if (buildControl.SelectedGridBlock != null)
             {
-                BuildCube bcs = buildControl.SelectedGridBlock.GetComponent<BuildCube>();
-                if (bcs.BlockNumber == BuildControl.SelectValue)
+                BuildCube selectedTool = buildControl.SelectedGridBlock.GetComponent<BuildCube>();
+                if (selectedTool.BlockNumber == BuildControl.SelectValue)
                 {
                     buildControl.SelectGridBlock(GridX, GridY);
                 }
                 else
                 {
-                    buildControl.SetNewValueToGrid(GridX, GridY, bcs.BlockNumber);
+                    buildControl.SetNewValueToGrid(GridX, GridY, selectedTool.BlockNumber);
                     // Kept in step with the level data so SetLevelGridFromBuild saves the painted
                     // value.
-                    BlockNumber = bcs.BlockNumber;
+                    BlockNumber = selectedTool.BlockNumber;
                 }
             }
         }

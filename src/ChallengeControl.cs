@@ -97,12 +97,12 @@ public class ChallengeControl : MonoBehaviour {
 		}
 
 		System.Random random = new System.Random();
-		int r = random.Next(1,8);
-		int f = random.Next(0,6);
-		int level = (r*6)+f;
+		int stage = random.Next(1,8);
+		int levelInStage = random.Next(0,6);
+		int level = (stage*6)+levelInStage;
 		
 		Common.IsChallengeMode = true;
-		Common.SetLevelToCommonGridWithStage(r,f);
+		Common.SetLevelToCommonGridWithStage(stage,levelInStage);
 		MumAPI.CreateChallenge(level, PlayerPrefs.GetString("FacebookID"), SelectedMUMFBUser.FBID, GetCreateChallengeCallback);
 	}
 	
@@ -130,11 +130,11 @@ public class ChallengeControl : MonoBehaviour {
 		SetChallengeFromJSON (json);
 		
 		int level 		= Common.CurrentMUMChallenge.LevelIdentifier;
-		int f 			= level%6;
-		int r 			= (level-f)/6;
+		int levelInStage 	= level%6;
+		int stage 		= (level-levelInStage)/6;
 		
 		Common.IsChallengeMode = true;
-		Common.SetLevelToCommonGridWithStage(r,f);
+		Common.SetLevelToCommonGridWithStage(stage,levelInStage);
 		TransitionHelper.FadeOutToNewScene("Game");
 	}
 
@@ -241,14 +241,14 @@ public class ChallengeControl : MonoBehaviour {
 			}
 			mFriends = new FBFriends(friends);
 
-			List<string> strfriends = new List<string>();
+			List<string> friendIds = new List<string>();
 			for(int i = 0; i < mFriends.GetFriendCount(); ++i)
 			{
 				FBProfile fri = mFriends.GetFriend(i);
-				strfriends.Add(fri.id);
+				friendIds.Add(fri.id);
 			}
 
-			MumAPI.GetUsersFromFriendsList(strfriends, BuildFriendButtons);
+			MumAPI.GetUsersFromFriendsList(friendIds, BuildFriendButtons);
 		}
 	}
 

@@ -441,10 +441,10 @@ public class Controller : MonoBehaviour
 					continue;
 				}
 				
-				Block p = block.GetComponent<Block>();
-				if (p.ControlledByIsland == true && p.Island.Base.IsMover == true)
+				Block blockComponent = block.GetComponent<Block>();
+				if (blockComponent.ControlledByIsland == true && blockComponent.Island.Base.IsMover == true)
 				{
-					List<GameObject> joinedBlocks = PlayAreaGrid.GetJoinedBlocks(p);
+					List<GameObject> joinedBlocks = PlayAreaGrid.GetJoinedBlocks(blockComponent);
 					if (joinedBlocks.Count > 1)
 					{
 						TellJoin(joinedBlocks);

@@ -298,11 +298,11 @@ public class FruityControl : MonoBehaviour
 			
 			System.Random random = new System.Random();
 			int otherfruit = random.Next(1, 3);
-			int num = random.Next(7, 11);
+			int fruit = random.Next(7, 11);
 			
-			Reel1Result = num;
-			Reel2Result = num + 5;
-			Reel3Result = num + 10;
+			Reel1Result = fruit;
+			Reel2Result = fruit + 5;
+			Reel3Result = fruit + 10;
 			
 			ySpeed1 = 5;
 			ySpeed2 = 5;

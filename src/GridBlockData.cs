@@ -17,15 +17,15 @@
     /// </summary>
     public GridBlockData(string newData) {
 
-      string[] arrays = newData.Split(new char[] { '$' });
+      string[] parts = newData.Split(new char[] { '$' });
 
-      blockValue = System.Convert.ToInt32(arrays[0]);
+      blockValue = System.Convert.ToInt32(parts[0]);
 
-      for(int j = 1; j < arrays.Length; ++j) {
-        string[] arrays1 = arrays[j].Split(new char[] { '&' });
+      for(int j = 1; j < parts.Length; ++j) {
+        string[] stepFields = parts[j].Split(new char[] { '&' });
 
         // Durations are read and written with a period, whatever the device's culture.
-        colourChangeProperties.AddNewNode(System.Convert.ToInt32(arrays1[0]), float.Parse(arrays1[1], System.Globalization.CultureInfo.InvariantCulture));
+        colourChangeProperties.AddNewNode(System.Convert.ToInt32(stepFields[0]), float.Parse(stepFields[1], System.Globalization.CultureInfo.InvariantCulture));
       }
     }
 
@@ -35,19 +35,19 @@
     /// </summary>
     public override string ToString() {
 
-      string tmpStr = string.Empty;
+      string result = string.Empty;
 
-      tmpStr += blockValue.ToString();
+      result += blockValue.ToString();
 
       for(int j = 0; j < colourChangeProperties.colourChangeNodes.Count; ++j) {
 
-        tmpStr += "$";
-        tmpStr += colourChangeProperties.colourChangeNodes[j].Colour.ToString();
-        tmpStr += "&";
-        tmpStr += colourChangeProperties.colourChangeNodes[j].Duration.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        result += "$";
+        result += colourChangeProperties.colourChangeNodes[j].Colour.ToString();
+        result += "&";
+        result += colourChangeProperties.colourChangeNodes[j].Duration.ToString(System.Globalization.CultureInfo.InvariantCulture);
       }
 
-      return tmpStr;
+      return result;
     }
       
   }

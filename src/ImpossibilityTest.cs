@@ -109,43 +109,43 @@ public class ImpossibilityTest
 
         foreach (GameObject obj in grid.ActiveGridBlocks)
         {
-            Goon cube = obj.GetComponent<Goon>();
+            Goon goon = obj.GetComponent<Goon>();
 
-            if (cube)
+            if (goon)
             {
-                int num = cube.BlockNumber;
+                int colour = goon.BlockNumber;
                 // Colour-change goons are counted in the second pass, after fixed colours.
-                if (!GoonTypes.IsColourChange(num)) // Count ColourChange further below, being the versatile block it is
+                if (!GoonTypes.IsColourChange(colour)) // Count ColourChange further below, being the versatile block it is
                 {
                     // Remove movement flags
-                    if (num > Cube.HorizontalMovementFlag)
+                    if (colour > Cube.HorizontalMovementFlag)
                     {
-                        num -= Cube.HorizontalMovementFlag;
+                        colour -= Cube.HorizontalMovementFlag;
                     }
-                    else if (num > Cube.VerticalMovementFlag)
+                    else if (colour > Cube.VerticalMovementFlag)
                     {
-                        num -= Cube.VerticalMovementFlag;
+                        colour -= Cube.VerticalMovementFlag;
                     }
-                    else if (num >= GoonTypes.RED_COLOURCHANGE)
+                    else if (colour >= GoonTypes.RED_COLOURCHANGE)
                     {
-                        num -= 30;
+                        colour -= 30;
                     }
-                    else if (num >= GoonTypes.RED_BOMB)
+                    else if (colour >= GoonTypes.RED_BOMB)
                     {
-                        num -= 20;
+                        colour -= 20;
                     }
-                    else if (num >= GoonTypes.RED_ANTIGRAV)
+                    else if (colour >= GoonTypes.RED_ANTIGRAV)
                     {
-                        num -= 10;
+                        colour -= 10;
                     }
 
-                    if (num < countedGoonList.Count)
+                    if (colour < countedGoonList.Count)
                     {
-                        countedGoonList[num].Add(cube);
+                        countedGoonList[colour].Add(goon);
                     }
                     else
                     {
-                        DebugHelper.TraceError("Controller", "CheckForSolitaryGoons: Unexpected value for \'magic number\' c = " + num);
+                        DebugHelper.TraceError("Controller", "CheckForSolitaryGoons: Unexpected value for \'magic number\' c = " + colour);
                     }
                 }
             }
@@ -153,29 +153,29 @@ public class ImpossibilityTest
 
         foreach (GameObject obj in grid.ActiveGridBlocks)
         {
-            Goon cube = obj.GetComponent<Goon>();
+            Goon goon = obj.GetComponent<Goon>();
 
-            if (cube)
+            if (goon)
             {
-                int num = cube.BlockNumber;
-                if (GoonTypes.IsColourChange(num))
+                int colour = goon.BlockNumber;
+                if (GoonTypes.IsColourChange(colour))
                 {
 
-                    for (var i = 0; i < cube.colourChangeProperties.colourChangeNodes.Count; i++)
+                    for (var i = 0; i < goon.colourChangeProperties.colourChangeNodes.Count; i++)
                     {
-                        num = cube.colourChangeProperties.colourChangeNodes[i].Colour - 30;
+                        colour = goon.colourChangeProperties.colourChangeNodes[i].Colour - 30;
                         // A colour-change goon joins every one of its colours whose count is odd,
                         // so it can complete a pair.
-                        if (num >= 0 && num < countedGoonList.Count)
+                        if (colour >= 0 && colour < countedGoonList.Count)
                         {
-                            if (countedGoonList[num].Count % 2 != 0)
+                            if (countedGoonList[colour].Count % 2 != 0)
                             {
-                                countedGoonList[num].Add(cube);
+                                countedGoonList[colour].Add(goon);
                             }
                         }
                         else
                         {
-                            DebugHelper.TraceError("Controller", "CheckForSolitaryGoons: Unexpected value for \'magic number\' c = " + num);
+                            DebugHelper.TraceError("Controller", "CheckForSolitaryGoons: Unexpected value for \'magic number\' c = " + colour);
                         }
                     }
                 }

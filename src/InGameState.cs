@@ -89,7 +89,7 @@ public class InGameState
 
         InitialiseUIWindows();
 
-        InitialseUIElements();
+        InitialiseUIElements();
     }
 
     public bool IsPlaying
@@ -690,7 +690,7 @@ public class InGameState
     /// Some scene names differ from their fields: StoreFromSkip is the store button and
     /// RetryIfFailedButton the restart button.
     /// </summary>
-    private void InitialseUIElements()
+    private void InitialiseUIElements()
     {
         m_cantAffordText = GameObject.Find( "CantAffordText" );
         m_cantAffordTextShadow = GameObject.Find( "CantAffordTextShadow" );

@@ -101,7 +101,7 @@ public class LevelButtonScript : MonoBehaviour {
 						} else {
 							transform.localScale -= new Vector3 (0.05f, 0.05f, 0f);
 							SoundManager.Instance.PlaySound("SFX/PlingGO", true, false, false, false);
-							int x = System.Convert.ToInt32(name.TrimStart('S').TrimEnd('0','1','2','3','4','5','6','7','8','9').TrimEnd('_', 'L'));
+							int stageNumber = System.Convert.ToInt32(name.TrimStart('S').TrimEnd('0','1','2','3','4','5','6','7','8','9').TrimEnd('_', 'L'));
 							// LoadLevel parses the name itself, e.g. "S3_L2" gives stage index 2
 							// and level 2.
 							stageControl.LoadLevel(name);						

@@ -46,7 +46,7 @@ public class PlayAreaGrid
         GridBlockData[,] o_levelData = Common.BuilderLevel;
 
         // First create the grid blocks.
-        int currentblockChildindex = 0;
+        int nextActiveBlockIndex = 0;
         bool[] flags = new bool[8];
 
         for (int y = 0; y < nGridY; y++)
@@ -89,8 +89,8 @@ public class PlayAreaGrid
 
                     g.AntiGravity = GoonTypes.IsAntiGravity(o_levelData[y, x].blockValue);
 
-                    g.ActiveBlockIndex = currentblockChildindex;
-                    currentblockChildindex++;
+                    g.ActiveBlockIndex = nextActiveBlockIndex;
+                    nextActiveBlockIndex++;
                     ActiveGridBlocks.Add(blockObject);
                     continue;
                 }
@@ -190,8 +190,8 @@ public class PlayAreaGrid
 
                 if (o_levelData[y, x].blockValue > 0)
                 {
-                    cube.ActiveBlockIndex = currentblockChildindex;
-                    currentblockChildindex++;
+                    cube.ActiveBlockIndex = nextActiveBlockIndex;
+                    nextActiveBlockIndex++;
                     ActiveGridBlocks.Add(blockObject);
 
                 }
@@ -225,10 +225,10 @@ public class PlayAreaGrid
                     continue;
 
                 // here we iterate until we don't find anymore joins for the moved cube
-                foreach (GameObject all in ret)
+                foreach (GameObject joined in ret)
                 {
-                    Block allBlock = all.GetComponent<Block>();
-                    CollisionResult cr = new CollisionResult(testBlock, allBlock, moved);
+                    Block joinedBlock = joined.GetComponent<Block>();
+                    CollisionResult cr = new CollisionResult(testBlock, joinedBlock, moved);
 
                     if (cr.didCollide)
                     {

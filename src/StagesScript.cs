@@ -46,7 +46,7 @@ public class StagesScript : MonoBehaviour {
 		TransitionHelper.FadeIn();
 		SwipeHandler.Invalidate();		
 		// Only traces duplicate level files; it changes no state.
-		RemoveDupes();
+		TraceDuplicateLevels();
         tk2dSprite spr = SwagBag.GetComponent<tk2dSprite>();
         if (PlayerPrefs.GetInt("CoinMultiplier") == 2)
         {
@@ -163,14 +163,14 @@ public class StagesScript : MonoBehaviour {
 
                     float nudge = NudgeFromLevelNumber(actualLevelNumber);
 
-                    Vector3 stagePosition = new Vector3
+                    Vector3 labelPosition = new Vector3
                             (
                                 -6.5f + nudge,
                                 14.6f,
                                 -2f
                             ) + position;
 
-                    Vector3 posWhenPreview = new Vector3(-6.0f, -14f, -48f) + position;
+                    Vector3 tickPosition = new Vector3(-6.0f, -14f, -48f) + position;
 
                     temp_UIElement = Instantiate
                                     (
@@ -193,13 +193,13 @@ public class StagesScript : MonoBehaviour {
                     spr2.SetSprite(locked ? "LSButtonLocked" : "Stage" + stageNumber + "Button");
                     LayoutLevelButton(temp_UIElement, stageNumber - 1, levelNumber);
                     levelButtons.Add(temp_UIElement);
-                    AddLevelButton(actualLevelNumber.ToString(), stagePosition, riflemanText, riflemanTextShadow, stage);
+                    AddLevelLabel(actualLevelNumber.ToString(), labelPosition, riflemanText, riflemanTextShadow, stage);
                     if (complete)
                     {
                         GameObject tick = Instantiate
                                     (
                                         LevelCompleteTick,
-                                        posWhenPreview,
+                                        tickPosition,
                                         Quaternion.identity
                                     ) as GameObject;
                         tick.transform.parent = temp_UIElement.transform;
@@ -212,7 +212,7 @@ public class StagesScript : MonoBehaviour {
         ButtonsActive = true;
     }
 
-    void AddLevelButton(string text, Vector3 position, GameObject template, GameObject templateShadow, GameObject parent)
+    void AddLevelLabel(string text, Vector3 position, GameObject template, GameObject templateShadow, GameObject parent)
     {
         GameObject temp = (GameObject)Instantiate(template, position, Quaternion.identity);
         TextMesh mesh = temp.GetComponent<TextMesh>();
@@ -247,26 +247,26 @@ public class StagesScript : MonoBehaviour {
 	{
 	}
 	
-	public void LoadLevel (string l)
+	public void LoadLevel (string buttonName)
 	{	
 		// Expects "S<stage>_L<level>"; the stage is converted to 0-based and the level stays
 		// 0-based.
-		string[] splits = l.Replace("S", string.Empty).Replace("L", string.Empty).Split('_');
+		string[] splits = buttonName.Replace("S", string.Empty).Replace("L", string.Empty).Split('_');
 		Common.SetLevelToCommonGridWithStage(System.Convert.ToInt32(splits[0]) - 1, System.Convert.ToInt32(splits[1]));
 		TransitionHelper.FadeOutToNewScene ("Game");
 	}
 
-public void RemoveDupes ()
+public void TraceDuplicateLevels ()
 	{
-		List<string> hashes = new List<string>();
+		List<string> levelTexts = new List<string>();
 		for (int i = 0; i < 13; i++) {
 			DebugHelper.Trace("StagesScript", "Checking stage: " + i);
 			for (int j = 0; j < 6; j++) {
 				string asset = "LevelData/Group" + i.ToString() + "/level" + j.ToString();
 				TextAsset levelFile = Instantiate(Resources.Load(asset)) as TextAsset;
 				string text = levelFile.text;
-				if (!hashes.Contains(text)) {
-					hashes.Add(text);
+				if (!levelTexts.Contains(text)) {
+					levelTexts.Add(text);
 				} else {
 					DebugHelper.TraceWarning("This levels exists already: Group: " + i + " > level: " + j);
 				}

@@ -228,12 +228,12 @@ public class TutorialsController : TutorialsBaseController
 	
 	public void SlideGoonRight()
 	{	
-		TweenParms lol = new TweenParms();	
-		lol.Prop("position", new Vector3(53, -24 , -10)).Delay(1);
-		lol.OnComplete (MergeTwo);
+		TweenParms goonMove = new TweenParms();	
+		goonMove.Prop("position", new Vector3(53, -24 , -10)).Delay(1);
+		goonMove.OnComplete (MergeTwo);
 		// Only the goon tween continues the chain; the hand tween that runs in parallel has no
 		// callback.
-		hot2 = HOTween.To (BlueGoon.transform, LEVEL_ANIMATION_TIME/2, lol);
+		hot2 = HOTween.To (BlueGoon.transform, LEVEL_ANIMATION_TIME/2, goonMove);
 		
 		TweenParms hand = new TweenParms();	
 		hand.Prop("position", new Vector3(57, -44, -49)).Delay(1);
@@ -247,9 +247,9 @@ public class TutorialsController : TutorialsBaseController
 		
 		MergeCount1 = 0;
 		
-		TweenParms lol = new TweenParms();
-		lol.Prop("position", new Vector3(150, -50, -49)).Delay(0.5f);;
-		hot1 = HOTween.To (Hand.transform, LEVEL_ANIMATION_TIME/2, lol);
+		TweenParms handMove = new TweenParms();
+		handMove.Prop("position", new Vector3(150, -50, -49)).Delay(0.5f);;
+		hot1 = HOTween.To (Hand.transform, LEVEL_ANIMATION_TIME/2, handMove);
 	}
 
 	//Page 2 Animations

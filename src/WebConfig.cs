@@ -27,9 +27,9 @@ public static class WebConfig
 
 	private static void OnResponse( string response )
 	{
-		string[] responses = response.Split(new string[] {"\n"}, StringSplitOptions.None);
+		string[] lines = response.Split(new string[] {"\n"}, StringSplitOptions.None);
 
-		foreach (string line in responses)
+		foreach (string line in lines)
 		{
 			string[] split = line.Split(new string[] {"="}, StringSplitOptions.None);
 
