@@ -121,7 +121,7 @@ public class BlockIsland
 
         if (willCollide && Base.ReverseDirectionOnCollide())
         {
-            // A vertical base keeps the island whole while breakIsland; a horizontal one breaks it.
+            // A vertical base keeps the island whole while reversing; a horizontal one breaks it.
             breakIsland = Base.IsHorizontalMover;
             Base.RequestReverseDirection(); // Request does not reverse it instantly.
             movement = Vector3.zero; // Don't move this frame, instead we'll move the reverse direction on the next frame.
